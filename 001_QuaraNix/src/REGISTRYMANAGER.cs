@@ -1,0 +1,89 @@
+using System;
+using System.Windows.Forms;
+
+namespace QuaraNix
+{
+    /// <summary>
+    /// Gets information desired for program customisation
+    /// </summary>
+    public class REGISTRYMANAGER
+    {
+
+        private Microsoft.Win32.RegistryKey ProgramKey;
+        private string Program;
+
+        #region constants
+        public const string initialPath = "SOFTWARE\\MELRAVO\\";
+
+        public const string KeyName_InstallPath = "InstallPath";
+        public const string KeyName_VersionNumber = "Version";
+        public const string KeyName_FirstRunLicense = "FR";
+        #endregion
+
+        public REGISTRYMANAGER(string ProgramName)
+        {
+            Program = ProgramName;
+            ProgramKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(initialPath + ProgramName, true);
+            if (ProgramKey == null)
+            {
+                ProgramKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(initialPath + ProgramName);
+            }
+        }
+
+
+        /// <summary>
+        /// Gets a value of the program key, or the default value if it is not set
+        /// </summary>
+        /// <param name="ValueName">Name of the value</param>
+        /// <param name="defaultValue">Value returned when the value is not set</param>
+        /// <returns>The stored value</returns>
+        public Object GetKeyValue(String ValueName, Object defaultValue)
+        {
+            if (!Register.check()) { return null; }
+            Object pref = ProgramKey.GetValue(ValueName, defaultValue);
+            if (pref == defaultValue)
+            {
+                pref = defaultValue;
+            }
+            return pref;
+        }
+
+        public bool SetKeyValue(String ValueName, Object Value, Microsoft.Win32.RegistryValueKind kind)
+        {
+            if (!Register.check()) { return false; }
+            try
+            {
+                ProgramKey.SetValue(ValueName, Value, kind);
+                return true;
+            }
+            catch (Exception e)
+            {
+                //Access denied?
+
+                MessageBox.Show(e.Message);
+
+                return false;
+            }
+
+        }
+
+        public bool SetKeyValue(string ValueName, Object Value)
+        {
+            if (!Register.check()) { return false; }
+            try
+            {
+                ProgramKey.SetValue(ValueName, Value, Microsoft.Win32.RegistryValueKind.String);
+                return true;
+            }
+            catch (Exception e)
+            {
+                //Access denied?
+
+                MessageBox.Show(e.Message);
+
+                return false;
+            }
+
+        }
+    }
+}
