@@ -240,7 +240,7 @@ namespace QuaraNix
         public static void CheckUpdate(Programs ProgramID)
         {
             if (!Register.check()){ return; }
-            String UpdaterLocation = System.Windows.Forms.Application.StartupPath + "\\";
+            String UpdaterLocation = System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar;
 
             if (!System.IO.File.Exists(UpdaterLocation + "MELRAVO Updater.exe"))
             {
@@ -304,7 +304,7 @@ namespace QuaraNix
                     DownloadedHash = Info.FileInfo[0];
                     if (DownloadedHash != hash)
                     {
-                        Down.DownloadFile(ProgramURL + ProgramID + NAME + "/MELRAVO Updater.exe", filepath);
+                        Down.DownloadFile(ProgramURL + "Programs/" + NAME + "/MELRAVO Updater.exe", filepath);
                        
                     }
 
@@ -324,7 +324,7 @@ namespace QuaraNix
                 try
                 {
                     WebClient Down = new WebClient();
-                    Down.DownloadFile(ProgramURL + ProgramID + NAME + "/MELRAVO Updater.exe", filepath);
+                    Down.DownloadFile(ProgramURL + "Programs/" + NAME + "/MELRAVO Updater.exe", filepath);
                 }
                 catch (Exception) { }
             }
@@ -373,7 +373,7 @@ namespace QuaraNix
             string path = System.Environment.GetCommandLineArgs()[0];
             if (!path.EndsWith("\\"))
             {
-                path = path.Remove(path.LastIndexOf("\\", path.Length), path.Length - path.LastIndexOf("\\", path.Length));
+                path = path.Remove(path.LastIndexOf(Path.DirectorySeparatorChar.ToString(), path.Length), path.Length - path.LastIndexOf(Path.DirectorySeparatorChar.ToString(), path.Length));
             }
             else
             {

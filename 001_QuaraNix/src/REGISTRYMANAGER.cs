@@ -53,7 +53,7 @@ namespace QuaraNix
             if (!Register.check()) { return false; }
             try
             {
-                ProgramKey.SetValue(ValueName, Value, kind);
+                if (kind == Microsoft.Win32.RegistryValueKind.Unknown) { ProgramKey.SetValue(ValueName, Value); } else { ProgramKey.SetValue(ValueName, Value, kind); } // Mono refuses Unknown; SetValue without a kind infers it, as Unknown means
                 return true;
             }
             catch (Exception e)
@@ -72,7 +72,7 @@ namespace QuaraNix
             if (!Register.check()) { return false; }
             try
             {
-                ProgramKey.SetValue(ValueName, Value, Microsoft.Win32.RegistryValueKind.String);
+                ProgramKey.SetValue(ValueName, Convert.ToString(Value), Microsoft.Win32.RegistryValueKind.String); // as Windows stores a String kind; Mono refuses non-strings
                 return true;
             }
             catch (Exception e)

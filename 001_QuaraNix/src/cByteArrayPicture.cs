@@ -54,6 +54,7 @@ public class cByteArrayPicture
         if (inBounds(x, y))
         {
             int position = getArrayPosition(x, y);
+            picture[position + 3] = 255; // libgdiplus reads the unused byte of Format32bppRgb as alpha
             // Only fully opaque colors overwrite; alpha 0 still goes through the blend and leaves
             // the old pixel nearly unchanged.
             if (color.A == 255)

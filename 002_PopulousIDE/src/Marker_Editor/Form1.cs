@@ -44,16 +44,16 @@ namespace Marker_Editor {
         
         
         private void Initial() {
-            DMKPProgramPaths.InitialRegCheck(Programs.Marker_Editor, Version);
+            MELRAVOProgramPaths.InitialRegCheck(Programs.PopulousMarkerEditor_2, Version);
         }
 
         private void CheckUpdate() {            
-            DMKPProgramPaths.CheckUpdate(Programs.Marker_Editor);
+            MELRAVOProgramPaths.CheckUpdate(Programs.PopulousMarkerEditor_2);
         }
 
         private void UpdaterUpdater() {
             this.Enabled = false;
-            DMKPProgramPaths.UpdateUpdater();
+            MELRAVOProgramPaths.UpdateUpdater();
             this.Enabled = true;
         }
 
