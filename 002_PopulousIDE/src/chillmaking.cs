@@ -6,7 +6,7 @@ class cHillMaking
     /// Heights fall off linearly from height at the centre to zero at distance size/2 and are
     /// clamped there. Example: size 10, height 20 gives 20 at the centre and 10 at distance 2.5.
     /// </summary>
-    private static int[,] createGrid(int size, double height)
+    internal static int[,] createGrid(int size, double height)
     {
         int[,] res = new int[size, size];
         for (int r = 0; r < size; r++)

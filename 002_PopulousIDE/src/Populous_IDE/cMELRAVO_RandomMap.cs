@@ -191,7 +191,7 @@ namespace Populous_IDE
             //init
             try
             {
-                bool ok = false;
+                bool ok = true; //no placed tribe is too close yet
                 cMELRAVO_RandomMap_PlayerInfo pi = Tribes[tribe];
                 if (pi.isPlaced)
                 {
@@ -215,11 +215,10 @@ namespace Populous_IDE
                         {
                             if (Tribes[i].isPlaced)
                             {
-                                // Only the last placed tribe checked decides ok, and the limit is
+                                // Any placed tribe closer than the limit refuses the spot; the limit is
                                 // minDist reduced by distanceModifier.
                                 if (cPlayerDistance.getDistance(x, y, Tribes[i].x, Tribes[i].y) >= minDist - distanceModifier) //wanna keep tribes away from each other...
                                 {
-                                    ok = true;
                                 }
                                 else
                                 {
@@ -243,6 +242,8 @@ namespace Populous_IDE
                             {
                                 pi.num_wilds++;
                                 pi.isPlaced = true;
+                                pi.x = x;
+                                pi.y = y;
                             }
                             else
                                 pi.isPlaced = false;

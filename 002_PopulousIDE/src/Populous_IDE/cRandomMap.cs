@@ -6,18 +6,18 @@ namespace Populous_IDE
     /// Settings for random map generation. The team mode lives in the Teams struct, which the
     /// IsOVE, IsIVO and IsTVB properties read and write.
     /// </summary>
-    public class cDMKP_RandomMap_Attributes
+    public class cMELRAVO_RandomMap_Attributes
     {
         public cDMKP_RandomMap_AllianceType Teams; //if the map has teams, these are the types of teams used 
         public bool IsTeamMap;
-        public cDMKP_RandomMap_Landtype MapType;
-        public cDMKP_RandomMap_Stoneheads NumberOfHeads;
+        public cMELRAVO_RandomMap_Landtype MapType;
+        public cMELRAVO_RandomMap_Stoneheads NumberOfHeads;
 
-        public cDMKP_RandomMap_Attributes()
+        public cMELRAVO_RandomMap_Attributes()
         {
         }
 
-        public cDMKP_RandomMap_Stoneheads NumberOfWorshipObjects { get { return NumberOfHeads; } set { NumberOfHeads = value; } }
+        public cMELRAVO_RandomMap_Stoneheads NumberOfWorshipObjects { get { return NumberOfHeads; } set { NumberOfHeads = value; } }
 
         /// <summary>
         /// Teams is a struct field, not a property, so SetOVE and the other setters change the

@@ -355,12 +355,12 @@ namespace Populous_IDE
         }
 
         /// <summary>
-        /// Returns the first slot whose utribe is 0. That slot is treated as free.
+        /// Returns the first slot whose utype is 0. That slot is treated as free.
         /// </summary>
         private int freeunit()
         {
             int i = 0;
-            for (; theMap.objs[i].utribe > 0; i++) { }
+            for (; theMap.objs[i].utype > 0; i++) { }
             return i;
         }
 

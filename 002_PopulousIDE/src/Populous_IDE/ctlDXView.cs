@@ -1,0 +1,1 @@
+namespace Populous_IDE { public class ctlDXView : System.Windows.Forms.UserControl { } }
