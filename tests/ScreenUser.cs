@@ -69,6 +69,20 @@ namespace Tests
             return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
         }
 
+        /// <summary>
+        /// Answers a file dialog as a user does: picks the file type (when given) and types the path
+        /// </summary>
+        public static void AnswerFileDialog(Form dialog, String path, int fileType = -1)
+        {
+            ComboBox[] combos = dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ToArray();
+            if (fileType >= 0)
+            {
+                combos.Single(c => c.DropDownStyle == ComboBoxStyle.DropDownList).SelectedIndex = fileType;
+            }
+            combos.Single(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+            (Button(dialog, "Open") ?? Button(dialog, "Save")).PerformClick();
+        }
+
         public static Button Button(Control parent, String text)
         {
             foreach (Control c in parent.Controls)

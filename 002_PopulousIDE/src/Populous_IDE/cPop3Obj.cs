@@ -230,7 +230,7 @@ namespace Populous_IDE
         /// <summary>Text colour that reads on TribeColour</summary>
         public Color ForeColour
         {
-            get { return TribeColour.GetBrightness() > 0.45 ? Color.Black : Color.White; }
+            get { return TribeColour.R * 299 + TribeColour.G * 587 + TribeColour.B * 114 > 128000 ? Color.Black : Color.White; }
         }
         #endregion
     }

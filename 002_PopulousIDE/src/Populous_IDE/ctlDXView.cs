@@ -1,1 +1,11 @@
-namespace Populous_IDE { public class ctlDXView : System.Windows.Forms.UserControl { } }
+using System.Windows.Forms;
+
+namespace Populous_IDE
+{
+    /// <summary>
+    /// The control the 3D map view places and the renderer's device draws into
+    /// </summary>
+    public class ctlDXView : UserControl
+    {
+    }
+}

@@ -82,8 +82,8 @@ namespace Populous_IDE
             {
                 Place(MapView, 0, 130);
                 Place(LandTools, 530, 130);
-                Place(Objects, 530, 430);
-                Place(HeaderWindow, 930, 130);
+                Place(Objects, 0, 680);
+                Place(HeaderWindow, 780, 130);
                 if (Settings.Map2d) MapView.Show();
                 if (Settings.LandTools) LandTools.Show();
                 if (Settings.ObjectForm) Objects.Show();
