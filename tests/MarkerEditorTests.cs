@@ -37,7 +37,9 @@ namespace Tests
         /// <summary>As on a machine where the program never started: no licence answer stored</summary>
         public static void ForgetLicence(Programs program)
         {
-            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(REGISTRYMANAGER.initialPath + Converter.GetProgramNameFromEnum(program)).DeleteValue(REGISTRYMANAGER.KeyName_FirstRunLicense, false);
+            Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(REGISTRYMANAGER.initialPath + Converter.GetProgramNameFromEnum(program));
+            key.DeleteValue(REGISTRYMANAGER.KeyName_FirstRunLicense, false);
+            key.Flush(); // the program started next reads the registry from disk
         }
 
         public static ScreenUser AcceptingUser()

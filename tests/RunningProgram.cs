@@ -18,6 +18,8 @@ namespace Tests
             psi.UseShellExecute = false;
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["MELRAVO_UPDATER_LOG"] = updaterLog;
+            // the windows this test process closed go away only once its own messages are handled
+            System.Windows.Forms.Application.DoEvents();
             Process = Process.Start(psi);
         }
 
@@ -40,10 +42,11 @@ namespace Tests
         {
             for (int i = 0; i < 600; i++)
             {
-                String found = XDoTool("search --name \"^" + title + "$\"").Trim();
+                String found = XDoTool("search --onlyvisible --pid " + Process.Id + " --name \"^" + title + "$\"").Trim();
                 if (found != "")
                 {
-                    Thread.Sleep(500);
+                    // a window is mapped before the program is ready for its input
+                    Thread.Sleep(2500);
                     return found.Split('\n')[0];
                 }
                 Thread.Sleep(100);

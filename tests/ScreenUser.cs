@@ -47,14 +47,13 @@ namespace Tests
                 else
                 {
                     Dialogs.Add(f);
-                    if (answer != null)
+                    // answered after this tick, so that a dialog the answer opens is answered too
+                    Form dialog = f;
+                    dialog.BeginInvoke(new Action(() =>
                     {
-                        answer(f);
-                    }
-                    else
-                    {
-                        f.DialogResult = DialogResult.Cancel;
-                    }
+                        if (answer != null) answer(dialog);
+                        else dialog.DialogResult = DialogResult.Cancel;
+                    }));
                 }
             }
         }

@@ -278,6 +278,7 @@ namespace Populous_IDE
                     Map.objs[selected].ux = (byte)(x * 2);
                     Map.objs[selected].uy = (byte)(y * 2);
                     Objects.UpdateItem(selected, false);
+                    Objects.SelectAnotherItem(selected);
                 }
                 MapView.DrawAll();
             }
