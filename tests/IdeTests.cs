@@ -427,7 +427,8 @@ namespace Tests
                 rmg.RandomMap expected = new rmg.RandomMap();
                 expected.GenerateMap(rms, 4, 42, true);
                 Assert.Equal(expected.GetLevelFile().Take(128 * 128 * 2), Enumerable.Range(0, 128 * 128).SelectMany(i => BitConverter.GetBytes(Map(main).LandData[i / 128, i % 128])));
-                Assert.Equal(Map(main).LandData[3, 4], ScreenUser.Field<frm2DMapView>(main, "MapView").Bitmap.getPixel(3 * 4, 4 * 4).G == frm2DMapView.PublicMakeColour(Map(main).LandData[3, 4], TwoDeeDrawMode.LandOnly).G ? Map(main).LandData[3, 4] : -1);
+                Color shown = ScreenUser.Field<frm2DMapView>(main, "MapView").Bitmap.getPixel(3 * 4 + 1, 4 * 4 + 1);
+                Assert.Equal(frm2DMapView.PublicMakeColour(Map(main).LandData[3, 4], TwoDeeDrawMode.LandOnly).G, shown.G);
             }
         }
 

@@ -42,7 +42,7 @@ namespace Tests
             return Enumerable.Range(0, 100 * (s + 1)).Select(i => (byte)(i * (s + 3))).ToArray();
         }
 
-        private static frmSound Open(ScreenUser user, String archive)
+        private static frmSound Open()
         {
             frmSound form = new frmSound();
             form.Show();
@@ -68,7 +68,7 @@ namespace Tests
         {
             String archive = MakeArchive(Levels.Folder());
             using (ScreenUser user = new ScreenUser(f => ScreenUser.AnswerFileDialog(f, archive)))
-            using (frmSound form = Open(user, archive))
+            using (frmSound form = Open())
             {
                 Assert.Equal(3, ScreenUser.Field<ListView>(form, "lstSounds").Items.Count);
                 Assert.Equal(new[] { "0", "Blast", "64", "100", "11025 Hz, 8 bit, mono", "none", "01 02 03 04 05 06 07 00" }, Row(form, 0));
@@ -108,7 +108,7 @@ namespace Tests
                     if (f.Text == "Browse For Folder") ScreenUser.Button(f, "OK").PerformClick();
                     else ScreenUser.AnswerFileDialog(f, f.Text.StartsWith("Export") ? wav : archive);
                 }))
-            using (frmSound form = Open(user, archive))
+            using (frmSound form = Open())
             {
                 RightClickRow(form, 1);
                 ScreenUser.Field<ToolStripMenuItem>(form, "exportAS").PerformClick();
@@ -163,7 +163,7 @@ namespace Tests
                     }
                     else ScreenUser.AnswerFileDialog(f, f.Text.StartsWith("Import") ? wav : archive);
                 }))
-            using (frmSound form = Open(user, archive))
+            using (frmSound form = Open())
             {
                 RightClickRow(form, 2);
                 ScreenUser.Field<ToolStripMenuItem>(form, "replaceSoundToolStripMenuItem").PerformClick();
@@ -185,7 +185,7 @@ namespace Tests
             String archive = MakeArchive(folder);
             String wav = MakeWav(folder, 3, new byte[] { 1, 2, 3, 4 });
             using (ScreenUser user = new ScreenUser(f => ScreenUser.AnswerFileDialog(f, f.Text.StartsWith("Import") ? wav : archive)))
-            using (frmSound form = Open(user, archive))
+            using (frmSound form = Open())
             {
                 RightClickRow(form, 0);
                 ScreenUser.Field<ToolStripMenuItem>(form, "replaceSoundToolStripMenuItem").PerformClick();
