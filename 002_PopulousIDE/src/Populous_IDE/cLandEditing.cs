@@ -20,14 +20,12 @@ namespace Populous_IDE
         public event TileNeedRedraw OnTileNeedRedraw;
 
         private ushort[,] land;
-        private cPop3Obj[] objs;
         private ushort dragHeight;
         private Random random = new Random();
 
         public cLandEditing(ref ushort[,] _land, ref cPop3Obj[] _objects)
         {
             land = _land;
-            objs = _objects;
         }
 
         /// <summary>Moves v by n on the 128 wide map, wrapping at the edges; mv(127, 1) is 0</summary>
@@ -52,7 +50,8 @@ namespace Populous_IDE
 
         /// <summary>
         /// Applies the brush at tile (x, y). lower is the right mouse button (Normal lowers with it);
-        /// start is the press that begins a stroke (Drag takes the height of that tile).
+        /// start is the press that begins a stroke (Drag takes the height of that tile). Sizes and bumps
+        /// come as frmLandTools limits them (hill 3..6, island 3..7 with 0..10 bumps).
         /// </summary>
         public void ApplyTool(cToolProperties tool, int x, int y, bool lower, bool start)
         {
@@ -69,10 +68,10 @@ namespace Populous_IDE
                     changeTileValue(x, y, dragHeight, true, true, true);
                     break;
                 case BrushType.Hill:
-                    Hill(x, y, Math.Max(3, Math.Min(6, tool.Size)));
+                    Hill(x, y, tool.Size);
                     break;
                 case BrushType.Island:
-                    Island(x, y, Math.Max(3, Math.Min(7, tool.Size)), Math.Max(0, Math.Min(10, tool.NumBumps)));
+                    Island(x, y, tool.Size, tool.NumBumps);
                     break;
             }
         }

@@ -183,17 +183,19 @@ namespace Populous_IDE
         #endregion
 
         #region Names and colours
+        /// <summary>The model tables of the groups, in N_GROUPS_Models_Values order (spells have none)</summary>
+        private static readonly string[][] GroupModelNames = { N_PERSONS_Models, N_BUILDINGS_Models, N_CREATURE_Models, N_VEHICLES_Models, N_SCENERY_Models, N_GENERAL_Models, N_EFFECT_Models };
+        private static readonly byte[][] GroupModelValues = { N_PERSONS_Models_Values, N_BUILDINGS_Models_Values, N_CREATURE_Models_Values, N_VEHICLES_Models_Values, N_SCENERY_Models_Values, N_GENERAL_Models_Values, N_EFFECT_Models_Values };
+
         /// <summary>The object's name in its group's table, or group:model when it has none</summary>
         public string ident()
         {
             if (isEmpty()) return "Empty";
-            string[][] names = { N_PERSONS_Models, N_BUILDINGS_Models, N_CREATURE_Models, N_VEHICLES_Models, N_SCENERY_Models, N_GENERAL_Models, N_EFFECT_Models };
-            byte[][] values = { N_PERSONS_Models_Values, N_BUILDINGS_Models_Values, N_CREATURE_Models_Values, N_VEHICLES_Models_Values, N_SCENERY_Models_Values, N_GENERAL_Models_Values, N_EFFECT_Models_Values };
             int g = Array.IndexOf(N_GROUPS_Models_Values, ugroup);
-            if (g >= 0 && g < values.Length)
+            if (g >= 0 && g < GroupModelValues.Length)
             {
-                int m = Array.IndexOf(values[g], utype);
-                if (m >= 0) return names[g][m];
+                int m = Array.IndexOf(GroupModelValues[g], utype);
+                if (m >= 0) return GroupModelNames[g][m];
             }
             return ugroup + ":" + utype;
         }
