@@ -92,6 +92,10 @@ namespace Tests
                 Assert.Equal(700, view.Flash_Interval);
                 Assert.True(view.Visible);
                 Assert.False(ScreenUser.Field<frmLandTools>(main, "LandTools").Visible);
+                frmObjects objects = ScreenUser.Field<frmObjects>(main, "Objects");
+                SplitContainer split = ScreenUser.Field<SplitContainer>(objects, "splitContainer1");
+                Assert.True(Screen.PrimaryScreen.Bounds.Contains(objects.Bounds));
+                Assert.True(split.ClientRectangle.Contains(split.Panel2.Bounds));
                 Assert.Equal(300, Map(main).LandData[64, 64]);
                 Assert.Equal("Test level", Map(main).Header.Name);
             }
@@ -129,6 +133,8 @@ namespace Tests
             using (frmMain main = Start())
             {
                 Click(main, "Open");
+                Click(main, "Save");
+                Assert.Equal(level, ScreenUser.Field<String>(ScreenUser.Field<object>(main, "Settings"), "LastSavedPath"));
                 Click(main, "Save As");
                 Assert.Equal(File.ReadAllBytes(level), File.ReadAllBytes(copy));
                 Assert.Equal(File.ReadAllBytes(Path.ChangeExtension(level, "hdr")), File.ReadAllBytes(Path.ChangeExtension(copy, "hdr")));
@@ -165,6 +171,13 @@ namespace Tests
                 Color shown = view.Bitmap.getPixel(4 * 40 + 1, 4 * 30 + 1);
                 Color expected = frm2DMapView.PublicMakeColour(top, TwoDeeDrawMode.LandOnly);
                 Assert.Equal(new[] { expected.B, expected.G, expected.R }, new[] { shown.R, shown.G, shown.B });
+
+                // a right-button drag with the Normal brush lowers every tile it passes
+                ushort slope = Map(main).LandData[39, 30];
+                ScreenUser.Field<RadioButton>(tools, "r_Normal").Checked = true;
+                ScreenUser.Call(main, "MapMouseDown", MouseButtons.Right, new cDmkpPoint(4 * 40 + 2, 4 * 30 + 2, view.Display, CoordinatesMode.Windows));
+                ScreenUser.Call(main, "MapMouseMove", new cDmkpPoint(4 * 39 + 2, 4 * 30 + 2, view.Display, CoordinatesMode.Windows), view.Display);
+                Assert.Equal(new[] { top - cLandEditing.NormalStep, slope - cLandEditing.NormalStep }, new int[] { Map(main).LandData[40, 30], Map(main).LandData[39, 30] });
             }
         }
 
@@ -184,7 +197,7 @@ namespace Tests
             using (ScreenUser user = User(f =>
                 {
                     if (step++ == 0) ChooseObject(f, 0, 6, 1);  // a red shaman
-                    else ChooseObject(f, 4, 2, 4);              // a neutral tree 3
+                    else ChooseObject(f, 7, 0, 4);              // a neutral Blast spell
                 }))
             using (frmMain main = Start())
             {
@@ -194,23 +207,27 @@ namespace Tests
                 Assert.Equal(new byte[] { 1, 7, 1 }, new[] { added.ugroup, added.utype, added.utribe });
 
                 Click(main, "Objects");
-                objects.SelectAnotherItem(0);
+                ListView rows = ScreenUser.Field<ListView>(objects, "lstObjs");
+                rows.Items[0].Selected = true;  // picked in the list
                 main.EditAt(20, 30, MouseButtons.Left, true);
                 Assert.Equal(new byte[] { 40, 60 }, new[] { Map(main).objs[0].ux, Map(main).objs[0].uy });
                 Assert.Equal("20", ScreenUser.Field<ListView>(objects, "lstObjs").Items[0].SubItems[2].Text);
 
                 ScreenUser.Button(objects, "Edit").PerformClick();
-                Assert.Equal(new byte[] { 5, 3, 255, 40 }, new[] { Map(main).objs[0].ugroup, Map(main).objs[0].utype, Map(main).objs[0].utribe, Map(main).objs[0].ux });
+                Assert.Equal(new byte[] { 11, 2, 255, 40 }, new[] { Map(main).objs[0].ugroup, Map(main).objs[0].utype, Map(main).objs[0].utribe, Map(main).objs[0].ux });
+                Assert.Equal("Blast", rows.Items[0].SubItems[1].Text);
 
                 objects.SelectAnotherItem(0);
                 ScreenUser.Button(objects, "Duplicate").PerformClick();
                 Assert.Equal(Map(main).objs[0].exportObjAsByteArray(), Map(main).objs[1].exportObjAsByteArray());
                 Assert.NotSame(Map(main).objs[0], Map(main).objs[1]);
 
+                objects.SelectAnotherItem(1);
                 objects.SelectAnotherItem(0);
+                Assert.False(Map(main).objs[1].Selected);
                 ScreenUser.Button(objects, "Delete").PerformClick();
                 Assert.Equal(0, Map(main).GetLastObject());
-                Assert.Single(ScreenUser.Field<ListView>(objects, "lstObjs").Items);
+                Assert.Equal("1", rows.Items.Cast<ListViewItem>().Single().Text);
             }
         }
 
@@ -239,8 +256,11 @@ namespace Tests
                 frmObjects objects = ScreenUser.Field<frmObjects>(main, "Objects");
                 for (int i = 0; i < 3; i++) ScreenUser.Button(objects, "Add").PerformClick();
                 Assert.True(Map(main).objs[1].IsTrigger());
+                Map(main).objs[1].T_InactiveTime = 7;
 
                 objects.SelectAnotherItem(1);
+                ScreenUser.Field<TextBox>(objects, "txtFollowers").Text = "9";
+                Assert.Equal(new byte[] { 9, 7 }, new[] { Map(main).objs[1].T_GetNumWorshippers(), Map(main).objs[1].T_InactiveTime });
                 ScreenUser.Button(objects, "Add IDX").PerformClick();
                 Assert.Equal(3, Map(main).objs[1].GetIDX(0));
                 Assert.Equal("Wildman", ScreenUser.Field<ListView>(objects, "lstIDXs").Items[0].SubItems[1].Text);
@@ -433,20 +453,36 @@ namespace Tests
         }
 
         [Fact]
-        public void QuickAndMelravoRandomMapsReplaceTheLevel()
+        public void NewLevelIsNewInEveryByteAndRandomMapsKeepTheHeaderAndItsPlayers()
         {
-            using (ScreenUser user = User())
+            byte[] dat = Levels.Level((i, j) => 300);
+            byte[] hdr = Levels.Header("Three tribes");
+            hdr[9] = 3;
+            String level = Levels.Write(folder, "levl2028", dat, hdr);
+            String saved = Path.Combine(folder, "levl2029.dat"), blank = Path.Combine(folder, "blank.dat");
+            new cMapManager().SaveMap(blank);
+            using (ScreenUser user = User(f => ScreenUser.AnswerFileDialog(f, f.Text == "Save As" ? saved : level)))
             using (frmMain main = Start())
             {
+                Click(main, "Open");
+                Click(main, "New");
+                Click(main, "Save");
+                Assert.Equal(File.ReadAllBytes(blank), File.ReadAllBytes(saved));
+                Assert.Equal(File.ReadAllBytes(Path.ChangeExtension(blank, "hdr")), File.ReadAllBytes(Path.ChangeExtension(saved, "hdr")));
+
+                Click(main, "Open");
                 Click(main, "Quick random map");
                 Assert.Contains(Map(main).LandData.Cast<ushort>(), h => h > 0);
-                Assert.Equal(2, Map(main).objs.Count(o => o.ugroup == 1 && o.utype == 7));
+                Assert.Equal(3, Map(main).objs.Count(o => o.ugroup == 1 && o.utype == 7));
 
                 Click(main, "MELRAVO random map");
-                Assert.InRange(Map(main).objs.Count(o => o.ugroup == 1 && o.utype == 7), 2, 3);
+                Assert.Equal(3, Map(main).objs.Count(o => o.ugroup == 1 && o.utype == 7));
                 Assert.DoesNotContain(Map(main).LandData.Cast<ushort>(), h => h > 0);
                 Assert.Equal(Map(main).GetLastObject() + 1, ScreenUser.Field<ListView>(ScreenUser.Field<frmObjects>(main, "Objects"), "lstObjs").Items.Count);
+                Click(main, "Save");
             }
+            Assert.Equal(hdr.Take(100), File.ReadAllBytes(Path.ChangeExtension(level, "hdr")).Take(100));
+            Assert.Equal(File.ReadAllBytes(blank).Skip(128 * 128 * 2).Take(Levels.ObjectsOffset - 128 * 128 * 2), File.ReadAllBytes(level).Skip(128 * 128 * 2).Take(Levels.ObjectsOffset - 128 * 128 * 2));
         }
 
         [Fact]
@@ -492,6 +528,15 @@ namespace Tests
                 frmHelp topic = (frmHelp)user.Dialogs.Last();
                 Assert.Equal("TileEdit Tool", topic.Text);
                 Assert.Equal(new[] { "Use this to edit the map manually with the desired settings", "Left Mouse: Raise\nRight Mouse: Lower" }, topic.Controls.OfType<Label>().Select(l => l.Text));
+                // every topic shows its whole text above the OK button
+                for (int n = 1; n <= 6; n++)
+                {
+                    typeof(HelpList).GetMethod("Help" + n).Invoke(null, null);
+                    topic = (frmHelp)user.Dialogs.Last();
+                    foreach (Label label in topic.Controls.OfType<Label>())
+                        Assert.True(label.Height >= label.GetPreferredSize(new Size(label.Width, 0)).Height && label.Bottom < ScreenUser.Button(topic, "OK").Top, topic.Text);
+                    Assert.True(topic.ClientRectangle.Contains(ScreenUser.Button(topic, "OK").Bounds));
+                }
                 help.Close();
             }
         }
@@ -516,7 +561,9 @@ namespace Tests
             using (frmMain main = Start())
             {
                 Click(main, "About");
-                Assert.IsType<DMKP_About>(user.Dialogs.Last());
+                Label about = ((DMKP_About)user.Dialogs.Last()).Controls.OfType<Label>().Single();
+                Assert.EndsWith("\n\nMELRAVO", about.Text);
+                Assert.True(about.Height >= about.GetPreferredSize(new Size(about.Width, 0)).Height);
             }
         }
 

@@ -65,6 +65,10 @@ namespace Tests
                 for (int c = 0; c < 5; c++)
                     Assert.Equal(Math.Min(1024, grid[r, c] + (r == 1 && c == 1 ? 1000 : 0)), map.LandData[(r + 126) % 128, (c + 126) % 128]);
             Assert.Equal(0, map.LandData[3, 3]);
+
+            // an even size has its peak on the tile too
+            editor.ApplyTool(new cToolProperties(BrushType.Hill, 4, -1, false, true), 64, 64, false, true);
+            Assert.Equal((int)cLandEditing.HillHeight, map.LandData[64, 64]);
         }
 
         [Fact]
@@ -125,7 +129,8 @@ namespace Tests
                 for (int b = a + 1; b < 4; b++)
                     Assert.True(Math.Sqrt(Math.Pow(tribes[a].x - tribes[b].x, 2) + Math.Pow(tribes[a].y - tribes[b].y, 2)) >= cMELRAVO_RandomMap.minDist - modifier - 0.0001
                         || WrappedApart(tribes[a], tribes[b], cMELRAVO_RandomMap.minDist - modifier));
-            Assert.Equal(4, generator.GetMap.objs.Count(o => o.ugroup == 1 && o.utype == 7));
+            // the shamans stand on their tribes' cells, stored doubled
+            Assert.Equal(tribes.Select(t => new[] { t.x * 2, t.y * 2 }), generator.GetMap.objs.Where(o => o.ugroup == 1 && o.utype == 7).OrderBy(o => o.utribe).Select(o => new int[] { o.ux, o.uy }));
         }
 
         private static bool WrappedApart(cMELRAVO_RandomMap_PlayerInfo a, cMELRAVO_RandomMap_PlayerInfo b, int limit)

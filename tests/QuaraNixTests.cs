@@ -39,20 +39,54 @@ namespace Tests
 
         private static String[] LicenseLines(frmLicense f)
         {
+            f.Show();
+            Application.DoEvents();
             return f.Controls.OfType<RichTextBox>().Single().Text.TrimEnd('\n').Split('\n');
         }
 
         [Fact]
         public void LicenceShowsDefaultTextWithoutTagsAndInsertsLinesAtTheIndex()
         {
-            String[] plain = LicenseLines(new frmLicense());
-            Assert.Equal(frmLicense.DefaultLicenseLines.Length, plain.Length);
-            Assert.Equal("MELRAVO Freeware Licence", plain[0]);
+            using (frmLicense shown = new frmLicense())
+            using (frmLicense longer = new frmLicense(new String[] { "Extra one", "Extra two" }, 2))
+            {
+                String[] plain = LicenseLines(shown);
+                Assert.Equal(frmLicense.DefaultLicenseLines.Length, plain.Length);
+                Assert.Equal("MELRAVO Freeware Licence", plain[0]);
+                RichTextBox box = shown.Controls.OfType<RichTextBox>().Single();
+                box.Select(1, 3);
+                Assert.True(box.SelectionFont.Bold);
+                box.Select(plain[0].Length + 3, 3);
+                Assert.False(box.SelectionFont.Bold);
 
-            String[] inserted = LicenseLines(new frmLicense(new String[] { "Extra one", "Extra two" }, 2));
-            Assert.Equal(plain.Length + 2, inserted.Length);
-            Assert.Equal(new[] { "Extra one", "Extra two" }, inserted.Skip(2).Take(2));
-            Assert.Equal(plain.Skip(2), inserted.Skip(4));
+                String[] inserted = LicenseLines(longer);
+                Assert.Equal(plain.Length + 2, inserted.Length);
+                Assert.Equal(new[] { "Extra one", "Extra two" }, inserted.Skip(2).Take(2));
+                Assert.Equal(plain.Skip(2), inserted.Skip(4));
+            }
+        }
+
+        [Fact]
+        public void OpenUpdaterStartsTheInstalledUpdaterWithTheProgramsId()
+        {
+            String log = Path.GetTempFileName();
+            Environment.SetEnvironmentVariable("MELRAVO_UPDATER_LOG", log);
+            // stored without a trailing separator, as InitialRegCheck stores paths
+            new REGISTRYMANAGER("MELRAVO Updater").SetKeyValue("InstallPath", AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            try
+            {
+                MELRAVOProgramPaths.OpenUpdater(Programs.PopulousIDE);
+                for (int i = 0; i < 100 && File.ReadAllText(log) == ""; i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Equal("MELRAVO Updater: update check asked for Populous IDE\n", File.ReadAllText(log));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MELRAVO_UPDATER_LOG", null);
+                Registry.LocalMachine.CreateSubKey(REGISTRYMANAGER.initialPath + "MELRAVO Updater").DeleteValue("InstallPath", false);
+            }
         }
 
         [Fact]

@@ -116,6 +116,7 @@ namespace Tests
                 Assert.True(read.Load(wav));
                 Assert.Equal(Samples(1), read.Data);
                 Assert.Equal(new[] { 1, 22050, 1, Samples(1).Sum(b => b) }, PythonWave(wav));
+                Assert.Equal(new FileInfo(wav).Length - 8, BitConverter.ToUInt32(File.ReadAllBytes(wav), 4));
 
                 ScreenUser.Field<FolderBrowserDialog>(form, "folderBrowse").SelectedPath = folder;
                 ScreenUser.Field<ToolStripMenuItem>(form, "exportALL").PerformClick();
@@ -179,11 +180,13 @@ namespace Tests
         }
 
         [Fact]
-        public void NonPcmWavIsRefused()
+        public void AFileThatIsNotAWavIsRefusedAndTheArchiveStaysAsItWas()
         {
             String folder = Levels.Folder();
             String archive = MakeArchive(folder);
-            String wav = MakeWav(folder, 3, new byte[] { 1, 2, 3, 4 });
+            byte[] before = File.ReadAllBytes(archive);
+            String wav = Path.Combine(folder, "notes.wav");
+            File.WriteAllText(wav, "not a wave file at all");
             using (ScreenUser user = new ScreenUser(f => ScreenUser.AnswerFileDialog(f, f.Text.StartsWith("Import") ? wav : archive)))
             using (frmSound form = Open())
             {
@@ -191,7 +194,9 @@ namespace Tests
                 ScreenUser.Field<ToolStripMenuItem>(form, "replaceSoundToolStripMenuItem").PerformClick();
                 Assert.Equal("Invalid WAV format!", user.Messages.Last());
                 Assert.Equal("100", Row(form, 0)[3]);
+                ScreenUser.Field<ToolStripMenuItem>(form, "saveAmbientSoundFileToolStripMenuItem").PerformClick();
             }
+            Assert.Equal(before, File.ReadAllBytes(archive));
         }
     }
 }

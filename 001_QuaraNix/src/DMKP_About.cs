@@ -19,7 +19,7 @@ namespace QuaraNix
             this.lblProgram.Location = new Point(12, 12);
             this.lblProgram.Size = new Size(300, 60);
             this.lblProgram.Name = "lblProgram";
-            this.lblProgram.Text = Application.ProductName + "\nVersion " + Application.ProductVersion + "\n\nMELRAVO";
+            this.lblProgram.Text = Application.ProductName + "\nVersion " + Application.ProductVersion.Split('+')[0] + "\n\nMELRAVO";
             this.btnOK.Location = new Point(237, 80);
             this.btnOK.Size = new Size(75, 23);
             this.btnOK.Text = "OK";

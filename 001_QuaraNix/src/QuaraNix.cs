@@ -267,9 +267,9 @@ namespace QuaraNix
             }
             else
             {
-                if (!Path.EndsWith("\\"))
+                if (!Path.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
                 {
-                    Path += "\\";
+                    Path += System.IO.Path.DirectorySeparatorChar;
                 }
                 System.Diagnostics.Process.Start(Path + "MELRAVO Updater.exe", Convert.ToString((int)ProgramID));
             }

@@ -44,7 +44,9 @@ namespace QuaraNix
             }
             InitializeComponent();
             rtbLicense.Text = String.Join("\n", lines.ToArray());
-            cRTFFunctions.ParseText(ref rtbLicense);
+            // the formatting holds only once the box is shown: under Mono it is dropped before the box
+            // exists, and set on the wrong letters before the box is laid out
+            Shown += delegate { cRTFFunctions.ParseText(ref rtbLicense); };
         }
 
         private void InitializeComponent()
@@ -56,6 +58,7 @@ namespace QuaraNix
             this.rtbLicense.Location = new Point(12, 12);
             this.rtbLicense.Size = new Size(460, 300);
             this.rtbLicense.ReadOnly = true;
+            this.rtbLicense.ScrollBars = RichTextBoxScrollBars.ForcedVertical;
             this.rtbLicense.Name = "rtbLicense";
             this.btnAccept.Location = new Point(316, 322);
             this.btnAccept.Size = new Size(75, 23);

@@ -86,13 +86,13 @@ namespace Populous_IDE
             changeTileValue(x, y, sum / 9, true, true, true);
         }
 
-        /// <summary>Adds cHillMaking's size x size grid, centred on the tile</summary>
+        /// <summary>Adds cHillMaking's size x size grid with its peak (row size / 2, column (size - 1) / 2) on the tile</summary>
         public void Hill(int x, int y, int size)
         {
             int[,] grid = cHillMaking.createGrid(size, HillHeight);
             for (int r = 0; r < size; r++)
                 for (int c = 0; c < size; c++)
-                    changeTileValue(mv(x, r - size / 2), mv(y, c - size / 2), grid[r, c], true, false, true);
+                    changeTileValue(mv(x, r - size / 2), mv(y, c - (size - 1) / 2), grid[r, c], true, false, true);
         }
 
         /// <summary>

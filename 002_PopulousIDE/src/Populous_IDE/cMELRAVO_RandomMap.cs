@@ -414,8 +414,8 @@ namespace Populous_IDE
             Map.objs[index].utype = type;
             Map.objs[index].ugroup = group;
             Map.objs[index].utribe = tribe;
-            Map.objs[index].ux = x;
-            Map.objs[index].uy = y;
+            Map.objs[index].ux = (byte)(x * 2);
+            Map.objs[index].uy = (byte)(y * 2);
             return true;
         }
         private int GetFreeUnit()

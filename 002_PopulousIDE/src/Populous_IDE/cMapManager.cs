@@ -251,6 +251,20 @@ namespace Populous_IDE
         }
         #endregion
 
+        /// <summary>
+        /// Takes over another level's land, objects and other map layers into this level's arrays,
+        /// and its header with the header's kept bytes unless keepHeader
+        /// </summary>
+        public void TakeLevel(cMapManager level, bool keepHeader)
+        {
+            Array.Copy(level.LandData, LandData, LandData.Length);
+            Array.Copy(level.objs, objs, objs.Length);
+            levelBytes = (byte[])level.levelBytes.Clone();
+            if (keepHeader) return;
+            header = level.header;
+            headerBytes = (byte[])level.headerBytes.Clone();
+        }
+
         public cMapManager Clone()
         {
             cMapManager copy = new cMapManager();

@@ -50,6 +50,7 @@ namespace Populous_IDE
         public static string[] N_EFFECT_Models = new string[] { "Simple Blast", "Lightning", "Earthquake", "Flatten", "Volcano", "Swamp", "Land Bridge" };
         public static byte[] N_EFFECT_Models_Values = new byte[] { 1, 23, 38, 39, 40, 41, EFFECT_LANDBRIDGE };
         public static string[] N_SPELLS_Models = new string[] { "Blast", "Lightning", "Tornado", "Swarm", "Invisibility", "Hypnotise", "Firestorm", "Ghost Army", "Erode", "Swamp", "Land Bridge", "Angel of Death", "Earthquake", "Flatten", "Volcano", "Armageddon", "Magic Shield", "Bloodlust", "Teleport" };
+        public static byte[] N_SPELLS_Models_Values = new byte[] { 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 18, 19, 20, 21 };
         public static string[] N_TEAMS = new string[] { "Blue", "Red", "Yellow", "Green", "Neutral" };
         public static byte[] N_TEAMS_VALUES = new byte[] { 0, 1, 2, 3, 255 };
         public static string[] N_DIRECTIONS = new string[] { "North", "North East", "East", "South East", "South", "South West", "West", "North West" };
@@ -183,16 +184,16 @@ namespace Populous_IDE
         #endregion
 
         #region Names and colours
-        /// <summary>The model tables of the groups, in N_GROUPS_Models_Values order (spells have none)</summary>
-        private static readonly string[][] GroupModelNames = { N_PERSONS_Models, N_BUILDINGS_Models, N_CREATURE_Models, N_VEHICLES_Models, N_SCENERY_Models, N_GENERAL_Models, N_EFFECT_Models };
-        private static readonly byte[][] GroupModelValues = { N_PERSONS_Models_Values, N_BUILDINGS_Models_Values, N_CREATURE_Models_Values, N_VEHICLES_Models_Values, N_SCENERY_Models_Values, N_GENERAL_Models_Values, N_EFFECT_Models_Values };
+        /// <summary>The model tables of the groups, in N_GROUPS_Models_Values order</summary>
+        private static readonly string[][] GroupModelNames = { N_PERSONS_Models, N_BUILDINGS_Models, N_CREATURE_Models, N_VEHICLES_Models, N_SCENERY_Models, N_GENERAL_Models, N_EFFECT_Models, N_SPELLS_Models };
+        private static readonly byte[][] GroupModelValues = { N_PERSONS_Models_Values, N_BUILDINGS_Models_Values, N_CREATURE_Models_Values, N_VEHICLES_Models_Values, N_SCENERY_Models_Values, N_GENERAL_Models_Values, N_EFFECT_Models_Values, N_SPELLS_Models_Values };
 
         /// <summary>The object's name in its group's table, or group:model when it has none</summary>
         public string ident()
         {
             if (isEmpty()) return "Empty";
             int g = Array.IndexOf(N_GROUPS_Models_Values, ugroup);
-            if (g >= 0 && g < GroupModelValues.Length)
+            if (g >= 0)
             {
                 int m = Array.IndexOf(GroupModelValues[g], utype);
                 if (m >= 0) return GroupModelNames[g][m];

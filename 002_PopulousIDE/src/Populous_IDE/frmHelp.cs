@@ -23,15 +23,15 @@ namespace Populous_IDE
             lblDescription.Text = description;
             lblDescription.Name = "lblDescription";
             lblUsage.Location = new Point(12, 100);
-            lblUsage.Size = new Size(360, 60);
             lblUsage.Text = usage;
+            lblUsage.Size = new Size(360, lblUsage.GetPreferredSize(new Size(360, 0)).Height);
             lblUsage.Name = "lblUsage";
-            btnOK.Location = new Point(297, 170);
+            btnOK.Location = new Point(297, lblUsage.Bottom + 10);
             btnOK.Size = new Size(75, 23);
             btnOK.Text = "OK";
             btnOK.DialogResult = DialogResult.OK;
             AcceptButton = btnOK;
-            ClientSize = new Size(384, 205);
+            ClientSize = new Size(384, btnOK.Bottom + 12);
             Controls.Add(lblDescription);
             Controls.Add(lblUsage);
             Controls.Add(btnOK);

@@ -23,6 +23,7 @@ namespace Populous_IDE
         private cLandEditing LandEditor;
         private Timer AutoSaveTimer = new Timer();
         private bool MouseIsDown;
+        private MouseButtons PressedButton;
 
         private frm2DMapView MapView = new frm2DMapView();
         private frmLandTools LandTools = new frmLandTools();
@@ -62,7 +63,12 @@ namespace Populous_IDE
             LandTools.ToolPropertiesUpdateEvent += delegate(cToolProperties properties) { Tool = properties; };
             Objects = new frmObjects(ref Map);
             Objects.HideEvent += delegate { Objects.Hide(); };
-            Objects.ObjectChangedEvent += delegate { MapView.DrawAll(); };
+            Objects.ObjectChangedEvent += delegate(int oldIndex, int newIndex)
+            {
+                foreach (cPop3Obj o in Map.objs) o.Selected = false;
+                if (newIndex >= 0) Map.objs[newIndex].Selected = true;
+                MapView.DrawAll();
+            };
             Objects.MapRedrawEvent += delegate { MapView.DrawAll(); };
             HeaderWindow.Text = "Header";
             HeaderWindow.ClientSize = new Size(300, 500);
@@ -82,12 +88,12 @@ namespace Populous_IDE
             {
                 Place(MapView, 0, 130);
                 Place(LandTools, 530, 130);
-                Place(Objects, 0, 680);
+                Place(Objects, 530, 600);
                 Place(HeaderWindow, 780, 130);
                 if (Settings.Map2d) MapView.Show();
                 if (Settings.LandTools) LandTools.Show();
-                if (Settings.ObjectForm) Objects.Show();
                 if (Settings.HeaderProperties) HeaderWindow.Show();
+                if (Settings.ObjectForm) Objects.Show();
                 if (Settings.AutoLoad && File.Exists(Settings.LastSavedPath)) OpenLevel(Settings.LastSavedPath);
                 else RefreshLevel();
             };
@@ -161,19 +167,17 @@ namespace Populous_IDE
             StatusLabel.Text = FilePath ?? "New level";
         }
 
-        /// <summary>Takes over a level made elsewhere into the level being edited</summary>
-        private void UseLevel(cMapManager level)
+        /// <summary>Takes over a level made elsewhere into the level being edited, keeping its header when asked</summary>
+        private void UseLevel(cMapManager level, bool keepHeader)
         {
-            Array.Copy(level.LandData, Map.LandData, Map.LandData.Length);
-            Array.Copy(level.objs, Map.objs, Map.objs.Length);
-            Map.Header = level.Header;
+            Map.TakeLevel(level, keepHeader);
             RefreshLevel();
         }
 
         private void FileNew(object sender, EventArgs e)
         {
             FilePath = null;
-            UseLevel(new cMapManager());
+            UseLevel(new cMapManager(), false);
         }
 
         public void OpenLevel(string path)
@@ -197,6 +201,8 @@ namespace Populous_IDE
                 Map.SaveMap(path);
                 FilePath = path;
                 StatusLabel.Text = path;
+                Settings.LastSavedPath = path;
+                Settings.Save();
             }
             catch (Exception x)
             {
@@ -223,8 +229,6 @@ namespace Populous_IDE
             dialog.Filter = "Populous Levels|*.dat";
             if (dialog.ShowDialog() != DialogResult.OK) return;
             SaveLevel(dialog.FileName);
-            Settings.LastSavedPath = dialog.FileName;
-            Settings.Save();
         }
 
         private void FileExportImage(object sender, EventArgs e)
@@ -243,6 +247,7 @@ namespace Populous_IDE
         private void MapMouseDown(MouseButtons button, cDmkpPoint point)
         {
             MouseIsDown = true;
+            PressedButton = button;
             cDmkpPoint p = cDmkpPoint.WinToPop(point.X, point.Y, MapView.Display);
             EditAt(p.X, p.Y, button, true);
         }
@@ -251,7 +256,7 @@ namespace Populous_IDE
         {
             if (!MouseIsDown) return;
             cDmkpPoint p = cDmkpPoint.WinToPop(point.X, point.Y, factor);
-            EditAt(p.X, p.Y, MouseButtons.Left, false);
+            EditAt(p.X, p.Y, PressedButton, false);
         }
 
         /// <summary>
@@ -324,7 +329,7 @@ namespace Populous_IDE
             generator.HideEvent += delegate { generator.Hide(); };
             if (generator.ShowDialog() == DialogResult.OK && generator.generatedSuccessfully)
             {
-                UseLevel(generator.ManTemp);
+                UseLevel(generator.ManTemp, false);
             }
         }
 
@@ -332,14 +337,14 @@ namespace Populous_IDE
         {
             cRgg generator = new cRgg();
             generator.GenMap(Map.Header.Players, new Random().Next());
-            UseLevel(generator.Map);
+            UseLevel(generator.Map, true);
         }
 
         private void ToolsMelravoMap(object sender, EventArgs e)
         {
             cMELRAVO_RandomMap generator = new cMELRAVO_RandomMap();
-            generator.GenerateNew();
-            UseLevel(generator.GetMap);
+            generator.GenerateNew(new Random().Next(), Map.Header.Players, new cMELRAVO_RandomMap_Attributes());
+            UseLevel(generator.GetMap, true);
         }
         #endregion
     }

@@ -107,10 +107,7 @@ namespace Populous_IDE
             }
             else if (group == cPop3Obj.N_GROUPS_Models_Values[7])
             {
-                // The loop bound comes from N_VEHICLES_Models_Values while the names come from
-                // N_SPELLS_Models, so the two arrays must be at least as long for the indexing to
-                // hold.
-                for (int i = 0; i < cPop3Obj.N_VEHICLES_Models_Values.Length; i++)
+                for (int i = 0; i < cPop3Obj.N_SPELLS_Models_Values.Length; i++)
                 {
                     c_Model.Items.Add(cPop3Obj.N_SPELLS_Models[i]);
                 }
@@ -231,11 +228,9 @@ namespace Populous_IDE
             }
             else if (_gp == cPop3Obj.N_GROUPS_Models_Values[7])
             {
-                // The model for this group is matched against N_VEHICLES_Models_Values, the same
-                // array btnOK_Click reads for it.
-                for (int i = 0; i < cPop3Obj.N_VEHICLES_Models_Values.Length; i++)
+                for (int i = 0; i < cPop3Obj.N_SPELLS_Models_Values.Length; i++)
                 {
-                    if (_md == cPop3Obj.N_VEHICLES_Models_Values[i])
+                    if (_md == cPop3Obj.N_SPELLS_Models_Values[i])
                     {
                         c_Model.SelectedIndex = i;
                     }
@@ -274,7 +269,7 @@ namespace Populous_IDE
             else if (_gp == cPop3Obj.N_GROUPS_Models_Values[6])
                 _model = cPop3Obj.N_EFFECT_Models_Values[c_Model.SelectedIndex];
             else if (_gp == cPop3Obj.N_GROUPS_Models_Values[7])
-                _model = cPop3Obj.N_VEHICLES_Models_Values[c_Model.SelectedIndex];
+                _model = cPop3Obj.N_SPELLS_Models_Values[c_Model.SelectedIndex];
 
   
         }

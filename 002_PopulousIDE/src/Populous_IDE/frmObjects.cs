@@ -801,6 +801,9 @@ namespace Populous_IDE {
         }
 
         private void ObjectFormLoad(object sender, EventArgs e) {
+            // Mono scales the splitter distance with the form and leaves the fixed settings panel
+            // outside the client area, so the list is given what the settings panel leaves.
+            splitContainer1.SplitterDistance = splitContainer1.Width - splitContainer1.Panel2.Width - splitContainer1.SplitterWidth;
             c_D_Type.Items.Clear();
             for (int i = 0; i < cPop3Obj.D_Types.Length; i++)
                 c_D_Type.Items.Add(cPop3Obj.D_Types[i]);
@@ -848,7 +851,7 @@ namespace Populous_IDE {
             lstObjs.Items.Clear();
             ListViewItem TempItem = new ListViewItem();
             for (int i = 0; i <= Manager.GetLastObject(); i++) {
-                ListViewItem ListItem = new ListViewItem(System.Convert.ToString(i), -1);
+                ListViewItem ListItem = new ListViewItem(System.Convert.ToString(i + 1), -1);
                 ListItem.UseItemStyleForSubItems = false;
                 ListItem.SubItems.Add(Manager.Objects[i].ident());
                 ListItem.SubItems.Add(System.Convert.ToString(Manager.Objects[i].ux / 2));
@@ -878,8 +881,8 @@ namespace Populous_IDE {
                 LoadEffectLandBridge(index);
 
             ListViewItem TempItem = new ListViewItem();
-            // The row text is one-based here, so object 0 shows as "1", the same number a trigger
-            // link uses.
+            // The row text is one-based, as in UpdateList, so object 0 shows as "1", the same number
+            // a trigger link uses.
             ListViewItem ListItem = new ListViewItem(System.Convert.ToString(index + 1), -1);
             ListItem.UseItemStyleForSubItems = false;
             ListItem.SubItems.Add(Manager.Objects[index].ident());
@@ -898,7 +901,7 @@ namespace Populous_IDE {
         /// </summary>
         public void SelectAnotherItem(int Newindex) {
             if (Manager.GetFirstObject() == 0) return;
-            for (int i = 0, loopTo = Manager.GetLastObject(); i < loopTo; i++) {
+            for (int i = 0, loopTo = Manager.GetLastObject(); i <= loopTo; i++) {
                 lstObjs.Items[i].Selected = false;
                 Manager.objs[i].Selected = (false);
             }
@@ -1045,6 +1048,7 @@ namespace Populous_IDE {
             else chk_Create_POwned.Checked = false;
 
             txtCellRadius.Text = System.Convert.ToString(obj.T_CellRadius);
+            txtInactiveTime.Text = System.Convert.ToString(obj.T_InactiveTime);
             LoadIDXs();
         }
 

@@ -68,7 +68,7 @@ namespace Populous_IDE.SDT
         {
             RIFF = iRIFF;
 
-            RIFFBlockSize = (uint)p.SoundData.Length + 44;  //44 is the header size in bytes
+            RIFFBlockSize = (uint)p.SoundData.Length + 36;  //the 44-byte header less the 8 bytes of the RIFF tag and this size
             RIFFBlockType = iRIFFType;
 
             DATABlockType = iDataBlockType;

@@ -690,11 +690,9 @@ namespace Populous_IDE.SDT
             {
                 if (dr != DialogResult.Cancel)
                 {
-                    wavFile.Load(importWAV.FileName);
-
-                    // Only WAV compression type 1 is accepted for a replacement; any other type is
-                    // rejected before the archive is touched.
-                    if (wavFile.CompressionType == 1)
+                    // Only a WAV that loads, of compression type 1, is accepted for a replacement;
+                    // anything else is rejected before the archive is touched.
+                    if (wavFile.Load(importWAV.FileName) && wavFile.CompressionType == 1)
                     {
                         cPopSound tmpSample = new cPopSound(wavFile);
                         // The replacement goes into the slot of the right-clicked row, so the
