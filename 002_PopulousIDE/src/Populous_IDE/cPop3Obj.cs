@@ -62,8 +62,8 @@ namespace Populous_IDE
         public static byte[] D_Availabilities_Values = new byte[] { 0, 1, 2 };
         public static string[] D_Buildings_Models = new string[] { "Hut", "Drum Tower", "Temple", "Spy Hut", "Warrior Hut", "Firewarrior Hut", "Boat Hut", "Balloon Hut" };
         public static byte[] D_Buildings_Models_Values = new byte[] { 1, 4, 5, 6, 7, 8, 13, 15 };
-        public static string[] D_Spells_Models = new string[] { "Blast", "Lightning", "Tornado", "Swarm", "Invisibility", "Hypnotise", "Firestorm", "Ghost Army", "Erode", "Swamp", "Land Bridge", "Angel of Death", "Earthquake", "Flatten", "Volcano", "Armageddon", "Magic Shield", "Bloodlust", "Teleport" };
-        public static byte[] D_Spells_Models_Values = new byte[] { 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 18, 19, 20, 21 };
+        public static string[] D_Spells_Models = N_SPELLS_Models;
+        public static byte[] D_Spells_Models_Values = N_SPELLS_Models_Values;
         public static byte D_Mana_Model_Value = 0;
         #endregion
 
