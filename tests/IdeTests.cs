@@ -118,6 +118,19 @@ namespace Tests
                 Color land = ScreenUser.Field<frm2DMapView>(main, "MapView").Bitmap.getPixel(4 * 64 + 1, 4 * 70 + 1);
                 Assert.NotEqual(water, land);
 
+                // land repainted under the shaman on cell (64, 64) keeps the shaman drawn over it
+                frm2DMapView view = ScreenUser.Field<frm2DMapView>(main, "MapView");
+                Click(main, "Objects");
+                Color shaman = view.Bitmap.getPixel(4 * 64 + 2, 4 * 64 + 2);
+                Map(main).LandData[64, 64] = 600;
+                view.RepaintTwoAreas(64, 64, 64, 64, true);
+                Assert.Equal(shaman, view.Bitmap.getPixel(4 * 64 + 2, 4 * 64 + 2));
+                // with land alone the picture box is handed the repainted picture
+                Click(main, "Land");
+                Image shown = ScreenUser.Field<PictureBox>(view, "imgMap").Image;
+                view.RepaintTwoAreas(3, 3, 3, 3, true);
+                Assert.NotSame(shown, ScreenUser.Field<PictureBox>(view, "imgMap").Image);
+
                 open = Path.Combine(folder, "bad.dat");
                 Click(main, "Open");
                 Assert.Equal("Map file invalid!", user.Messages.Last());
@@ -169,8 +182,11 @@ namespace Tests
                 Assert.True(Map(main).LandData[39, 30] > 0 && Map(main).LandData[39, 30] < top);
                 Assert.Equal(0, Map(main).LandData[42, 30]);
                 Color shown = view.Bitmap.getPixel(4 * 40 + 1, 4 * 30 + 1);
-                Color expected = frm2DMapView.PublicMakeColour(top, TwoDeeDrawMode.LandOnly);
-                Assert.Equal(new[] { expected.B, expected.G, expected.R }, new[] { shown.R, shown.G, shown.B });
+                Assert.Equal(frm2DMapView.PublicMakeColour(top, TwoDeeDrawMode.LandOnly).ToArgb(), shown.ToArgb());
+                // the clicked cell goes back to the pixel at its top left
+                cDmkpPoint cell = cDmkpPoint.WinToPop(4 * 40 + 2, 4 * 30 + 2, view.Display);
+                cDmkpPoint pixel = cDmkpPoint.PopToWin(cell.X, cell.Y, view.Display);
+                Assert.Equal(new[] { 4 * 40, 4 * 30 }, new[] { pixel.X, pixel.Y });
 
                 // a right-button drag with the Normal brush lowers every tile it passes
                 ushort slope = Map(main).LandData[39, 30];
@@ -209,6 +225,12 @@ namespace Tests
                 Click(main, "Objects");
                 ListView rows = ScreenUser.Field<ListView>(objects, "lstObjs");
                 rows.Items[0].Selected = true;  // picked in the list
+                // a click on empty space in the list leaves no settings to edit
+                Assert.True(ScreenUser.Field<Panel>(objects, "p_Normal").Visible);
+                rows.Items[0].Selected = false;
+                ScreenUser.Call(objects, "MouseUpEvent", rows, new MouseEventArgs(MouseButtons.Left, 1, 5, 200, 0));
+                Assert.False(ScreenUser.Field<Panel>(objects, "p_Normal").Visible);
+                rows.Items[0].Selected = true;
                 main.EditAt(20, 30, MouseButtons.Left, true);
                 Assert.Equal(new byte[] { 40, 60 }, new[] { Map(main).objs[0].ux, Map(main).objs[0].uy });
                 Assert.Equal("20", ScreenUser.Field<ListView>(objects, "lstObjs").Items[0].SubItems[2].Text);
@@ -228,6 +250,11 @@ namespace Tests
                 ScreenUser.Button(objects, "Delete").PerformClick();
                 Assert.Equal(0, Map(main).GetLastObject());
                 Assert.Equal("1", rows.Items.Cast<ListViewItem>().Single().Text);
+
+                int changes = 0;
+                objects.VisibleChanged += delegate { changes++; };
+                objects.Hide();
+                Assert.Equal(1, changes);
             }
         }
 
@@ -259,6 +286,9 @@ namespace Tests
                 Map(main).objs[1].T_InactiveTime = 7;
 
                 objects.SelectAnotherItem(1);
+                KeyPressEventArgs point = new KeyPressEventArgs('.');
+                ScreenUser.Call(objects, "txtTriggersKeyPressEvents", ScreenUser.Field<TextBox>(objects, "txtTime"), point);
+                Assert.True(point.Handled);
                 ScreenUser.Field<TextBox>(objects, "txtFollowers").Text = "9";
                 Assert.Equal(new byte[] { 9, 7 }, new[] { Map(main).objs[1].T_GetNumWorshippers(), Map(main).objs[1].T_InactiveTime });
                 ScreenUser.Button(objects, "Add IDX").PerformClick();
@@ -361,6 +391,13 @@ namespace Tests
                     Assert.Equal(TwoDeeMapDisplaySize.Factor6, ScreenUser.Field<frm2DMapView>(again, "MapView").Display);
                     Assert.Equal(500, ScreenUser.Field<frm2DMapView>(again, "MapView").Flash_Interval);
                 }
+            }
+            // pasted text that is no number gives the defaults back
+            using (frm2DViewOptions options = new frm2DViewOptions(TwoDeeMapDisplaySize.Factor4, 1000, 10, true, true, false, false))
+            {
+                ScreenUser.Field<TextBox>(options, "txtAutosaveInterval").Text = "ten";
+                ScreenUser.Field<TextBox>(options, "txtFlashInterval").Text = "5x";
+                Assert.Equal(new[] { "10", "1000" }, new[] { ScreenUser.Field<TextBox>(options, "txtAutosaveInterval").Text, ScreenUser.Field<TextBox>(options, "txtFlashInterval").Text });
             }
         }
 
@@ -519,23 +556,28 @@ namespace Tests
         [Fact]
         public void HelpTopicsOpenAndShowATopic()
         {
-            using (ScreenUser user = User(f => ScreenUser.Button(f, "OK").PerformClick()))
+            // each topic as it shows: its title, whether its whole text stands above OK inside the
+            // window, then its texts
+            System.Collections.Generic.List<String[]> topics = new System.Collections.Generic.List<String[]>();
+            using (ScreenUser user = User(f =>
+                {
+                    Label[] labels = f.Controls.OfType<Label>().ToArray();
+                    Button ok = ScreenUser.Button(f, "OK");
+                    bool fits = f.ClientRectangle.Contains(ok.Bounds) && labels.All(l => l.Height >= l.GetPreferredSize(new Size(l.Width, 0)).Height && l.Bottom < ok.Top);
+                    topics.Add(new[] { f.Text, fits.ToString() }.Concat(labels.Select(l => l.Text)).ToArray());
+                    ok.PerformClick();
+                }))
             using (frmMain main = Start())
             {
                 Click(main, "Help topics");
                 HelpList help = Application.OpenForms.OfType<HelpList>().Single();
                 HelpList.Help3();
-                frmHelp topic = (frmHelp)user.Dialogs.Last();
-                Assert.Equal("TileEdit Tool", topic.Text);
-                Assert.Equal(new[] { "Use this to edit the map manually with the desired settings", "Left Mouse: Raise\nRight Mouse: Lower" }, topic.Controls.OfType<Label>().Select(l => l.Text));
+                Assert.Equal(new[] { "TileEdit Tool", "True", "Use this to edit the map manually with the desired settings", "Left Mouse: Raise\nRight Mouse: Lower" }, topics.Last());
                 // every topic shows its whole text above the OK button
                 for (int n = 1; n <= 6; n++)
                 {
                     typeof(HelpList).GetMethod("Help" + n).Invoke(null, null);
-                    topic = (frmHelp)user.Dialogs.Last();
-                    foreach (Label label in topic.Controls.OfType<Label>())
-                        Assert.True(label.Height >= label.GetPreferredSize(new Size(label.Width, 0)).Height && label.Bottom < ScreenUser.Button(topic, "OK").Top, topic.Text);
-                    Assert.True(topic.ClientRectangle.Contains(ScreenUser.Button(topic, "OK").Bounds));
+                    Assert.Equal("True", topics.Last()[1]);
                 }
                 help.Close();
             }

@@ -131,6 +131,19 @@ namespace Tests
                         || WrappedApart(tribes[a], tribes[b], cMELRAVO_RandomMap.minDist - modifier));
             // the shamans stand on their tribes' cells, stored doubled
             Assert.Equal(tribes.Select(t => new[] { t.x * 2, t.y * 2 }), generator.GetMap.objs.Where(o => o.ugroup == 1 && o.utype == 7).OrderBy(o => o.utribe).Select(o => new int[] { o.ux, o.uy }));
+
+            // tribes near opposite corners are close across both wrapped edges
+            MethodInfo distance = typeof(cMapManager).Assembly.GetType("cPlayerDistance").GetMethod("getDistance");
+            Assert.Equal(Math.Sqrt(32), (double)distance.Invoke(null, new object[] { 2, 126, 126, 2 }), 6);
+
+            // a team mode set and cleared leaves the map free-for-all
+            cMELRAVO_RandomMap_Attributes teams = new cMELRAVO_RandomMap_Attributes();
+            teams.IsIVO = true; teams.IsIVO = false;
+            Assert.True(teams.IsFFA);
+            teams.IsOVE = true; teams.IsOVE = false;
+            Assert.True(teams.IsFFA);
+            teams.IsTVB = true; teams.IsTVB = false;
+            Assert.True(teams.IsFFA);
         }
 
         private static bool WrappedApart(cMELRAVO_RandomMap_PlayerInfo a, cMELRAVO_RandomMap_PlayerInfo b, int limit)
@@ -162,6 +175,14 @@ namespace Tests
             Assert.All(map.objs.Where(o => !o.isEmpty() && o.utribe == 255), o => Assert.True(map.LandData[o.uy / 2, o.ux / 2] > 0));
             Assert.Equal(50, map.objs.Where(o => o.ugroup == 5).Select(o => o.ux * 256 + o.uy).Distinct().Count());
             Assert.Equal(2, redraws);
+
+            // with every slot taken, placing stops at the first refused tree
+            foreach (cPop3Obj o in map.objs.Where(o => o.utype == 0)) { o.ugroup = 3; o.utype = 1; }
+            using (ScreenUser user = new ScreenUser())
+            {
+                editor.PlaceRandomTrees(5, false);
+                Assert.Equal(new[] { "Error! Maxium objects reached! Operation halted." }, user.Messages);
+            }
         }
     }
 }

@@ -107,6 +107,22 @@ namespace Tests
         }
 
         [Fact]
+        public void PictureReadsBackAndExportsWhatWasDrawnAfterACollection()
+        {
+            cByteArrayPicture picture = new cByteArrayPicture(10, 3);
+            picture.SetPixel(5, 2, Color.FromArgb(200, 100, 50));
+            GC.Collect();
+            Assert.Equal(Color.FromArgb(200, 100, 50).ToArgb(), picture.getPixel(5, 2).ToArgb());
+            using (Bitmap shared = picture.getBitmap())
+                Assert.Equal(Color.FromArgb(200, 100, 50).ToArgb(), shared.GetPixel(5, 2).ToArgb());
+            using (Bitmap export = picture.ExportBitmap(System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+            {
+                Assert.Equal(System.Drawing.Imaging.PixelFormat.Format24bppRgb, export.PixelFormat);
+                Assert.Equal(Color.FromArgb(200, 100, 50).ToArgb(), export.GetPixel(5, 2).ToArgb());
+            }
+        }
+
+        [Fact]
         public void CentredTextPositionLeavesEqualRoomOnEachSide()
         {
             using (Bitmap bmp = new Bitmap(10, 10))

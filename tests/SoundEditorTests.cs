@@ -117,6 +117,8 @@ namespace Tests
                 Assert.Equal(Samples(1), read.Data);
                 Assert.Equal(new[] { 1, 22050, 1, Samples(1).Sum(b => b) }, PythonWave(wav));
                 Assert.Equal(new FileInfo(wav).Length - 8, BitConverter.ToUInt32(File.ReadAllBytes(wav), 4));
+                Assert.True(read.Save(wav + ".copy"));
+                Assert.Equal(File.ReadAllBytes(wav), File.ReadAllBytes(wav + ".copy"));
 
                 ScreenUser.Field<FolderBrowserDialog>(form, "folderBrowse").SelectedPath = folder;
                 ScreenUser.Field<ToolStripMenuItem>(form, "exportALL").PerformClick();

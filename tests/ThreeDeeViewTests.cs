@@ -41,11 +41,27 @@ namespace Tests
                 Assert.Equal(PrimitiveType.TriangleList, device.LastPrimitiveType);
                 Assert.Equal(128 * 128 * 6 / 3, device.LastPrimitiveCount);
 
+                Assert.True(device.PresentationParameters.EnableAutoDepthStencil);
+                Assert.Equal(ClearFlags.Target | ClearFlags.ZBuffer, device.ClearedBuffers);
+
+                // a turn left changes the view; a turn right brings back the camera's own view
                 int presents = device.Presents;
+                Microsoft.DirectX.Matrix start = device.Transform.View;
                 ScreenUser.Button(view, "RotateLeft").PerformClick();
+                Assert.NotEqual(start.M11, device.Transform.View.M11, 3);
                 ScreenUser.Button(view, "RotateRight").PerformClick();
                 Assert.Equal(presents + 2, device.Presents);
-                Assert.Equal(1f, device.Transform.View.M44);
+                Assert.Equal(start.M11, device.Transform.View.M11, 3);
+                Assert.Equal(start.M43, device.Transform.View.M43, 3);
+                ScreenUser.Call(view, "OnKeyDown", new KeyEventArgs(Keys.Left));
+                Assert.Equal(presents + 3, device.Presents);
+                Assert.NotEqual(start.M11, device.Transform.View.M11, 3);
+
+                // another map's land is shown once it is handed over
+                cMapManager other = new cMapManager();
+                other.LandData[5, 90] = 777;
+                renderer.SetManager(other);
+                Assert.Equal(777f, ((CustomVertex.PositionColored[])device.StreamSource.Data)[5 + 90 * 128].Position.Y);
             }
         }
     }

@@ -78,6 +78,10 @@ namespace Tests
             {
                 Directory.Delete(target, true);
             }
+            // nothing published yet: the failed download installs nothing
+            MELRAVOProgramPaths.UpdateUpdater();
+            Assert.False(File.Exists(Path.Combine(target, "MELRAVO Updater.exe")));
+
             String folder = Path.GetDirectoryName(Publish("MELRAVO Updater", 9, new[] { "MELRAVO Updater.exe", "readme.txt" }, "updater build 9"));
             File.WriteAllText(Path.Combine(folder, "readme.txt"), "read me");
 

@@ -482,7 +482,6 @@ namespace QuaraNix
                 infoURL += "\\";
             }
             infoURL += "Programs/\\MELRAVO Updater\\MELRAVO Updater.dat";
-            file.Initialise(new Uri(infoURL), infoFile);
 
             currentBuild = 1;
             fileCount = 1;
@@ -490,9 +489,11 @@ namespace QuaraNix
 
             Boolean Success = false;
 
-            FileStream fs = new FileStream(infoFile, FileMode.Open, FileAccess.Read);
+            FileStream fs = null;
             try
             {
+                file.Initialise(new Uri(infoURL), infoFile);
+                fs = new FileStream(infoFile, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fs);
                 br.ReadUInt32(); //Skip header
                 currentBuild = br.ReadUInt32();
@@ -535,6 +536,11 @@ namespace QuaraNix
             FilePath += "Programs/\\MELRAVO Updater\\";
             for (int i = 0; i < fileCount; i++)
             {
+                // A listed name must stay inside the updater folder
+                if (Path.IsPathRooted(information[i]) || information[i].Split('\\', '/').Contains(".."))
+                {
+                    continue;
+                }
                 cDownload fileDL = new cDownload();
                 fileDL.Initialise(new Uri(FilePath + information[i]), SelectedPath + information[i]);
             }

@@ -23,10 +23,19 @@ namespace QuaraNix
         public REGISTRYMANAGER(string ProgramName)
         {
             Program = ProgramName;
-            ProgramKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(initialPath + ProgramName, true);
-            if (ProgramKey == null)
+            try
             {
-                ProgramKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(initialPath + ProgramName);
+                ProgramKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(initialPath + ProgramName, true);
+                if (ProgramKey == null)
+                {
+                    ProgramKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(initialPath + ProgramName);
+                }
+            }
+            catch (Exception e) when (e is System.Security.SecurityException || e is UnauthorizedAccessException)
+            {
+                // Without the rights to write the machine-wide key it is read only; SetKeyValue
+                // reports the refused writes
+                ProgramKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(initialPath + ProgramName, false);
             }
         }
 

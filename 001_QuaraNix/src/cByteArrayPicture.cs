@@ -16,16 +16,22 @@ public class cByteArrayPicture
     private int width;
     private int height;
     private IntPtr pointer;
+    private GCHandle pin;
 
     public cByteArrayPicture(int width, int height)
     {
         // Array stores values as BGR
         picture = new Byte[width * height * BYTES_PER_PIXEL];
-        // Bitmaps from getBitmap and ExportBitmap read pixels through this address, so later
-        // drawing shows up in them without copying.
-        pointer = Marshal.UnsafeAddrOfPinnedArrayElement(picture, 0);
+        // Bitmaps from getBitmap read pixels through this address, so later drawing shows up in
+        // them without copying; the array is pinned so that the address stays valid.
+        pin = GCHandle.Alloc(picture, GCHandleType.Pinned);
+        pointer = pin.AddrOfPinnedObject();
         this.width = width;
         this.height = height;
+    }
+    ~cByteArrayPicture()
+    {
+        pin.Free();
     }
     // Move values on an x, y point so that they wrap around the map
     private int MV_X(int v, int n)
@@ -108,9 +114,8 @@ public class cByteArrayPicture
         if (inBounds(x, y))
         {
             int pos = getArrayPosition(x, y);
-            // Reads the bytes in stored order, so the first stored byte (blue) becomes the red
-            // part of the returned color.
-            return Color.FromArgb((int)picture[pos], picture[pos + 1], picture[pos + 2]);
+            // The bytes are stored blue, green, red.
+            return Color.FromArgb((int)picture[pos + 2], picture[pos + 1], picture[pos]);
         }
         return Color.Black;
     }
@@ -126,13 +131,11 @@ public class cByteArrayPicture
         return bmp;
     }
     /// <summary>
-    /// Only 24 and 32 bit RGB are recognised; any other format uses a 3 byte stride but still
-    /// passes the requested format to the bitmap.
+    /// Only 24 and 32 bit RGB are recognised. A 32 bit export shares this memory; any other
+    /// format is a converted copy.
     /// </summary>
     public Bitmap ExportBitmap(PixelFormat PixelFormat)
     {
-        // A 24 bit export reads the 4 byte buffer with a 3 byte stride, so rows do not line up
-        // with the stored pixels.
         int bytes_per_pixel_ = 3;
         switch (PixelFormat)
         {
@@ -147,10 +150,16 @@ public class cByteArrayPicture
             Console.Write("Error, unsupported pixel format!");
             break;
         }
-        // Export as BGR
+        // Export as BGR; the buffer holds 4 bytes a pixel whatever format is asked for
         Bitmap bmp = new Bitmap(width, height,
-        bytes_per_pixel_ * width, PixelFormat, pointer);
-        return bmp;
+        BYTES_PER_PIXEL * width, System.Drawing.Imaging.PixelFormat.Format32bppRgb, pointer);
+        if (bytes_per_pixel_ == BYTES_PER_PIXEL)
+            return bmp;
+        Bitmap copy = new Bitmap(width, height, PixelFormat);
+        using (bmp)
+        using (Graphics g = Graphics.FromImage(copy))
+            g.DrawImageUnscaled(bmp, 0, 0);
+        return copy;
     }
     public void clear(Color color)
     {

@@ -9,7 +9,7 @@ class cPlayerDistance
     /// Tries the plain offset plus copies of one point shifted one map right, down and diagonally,
     /// keeping the smallest. Example: x1=2, x2=126 gives 124 plainly but 4 with x1+128. Shifts only
     /// go positive, so the point moved should be the one with the smaller coordinate; each point
-    /// gets its turn.
+    /// gets its turn, and one point can move right while the other moves down.
     /// </summary>
     public static double getDistance(int x1, int y1, int x2, int y2)
     {
@@ -66,6 +66,9 @@ class cPlayerDistance
         final = minDouble(final, temp);
 
         Console.WriteLine(final.ToString());
+        // Attacker one map right, defender one map down, and the other way round
+        final = minDouble(final, dist2Point(x1 + MAP_WIDTH, y1, x2, y2 + MAP_HEIGHT));
+        final = minDouble(final, dist2Point(x1, y1 + MAP_HEIGHT, x2 + MAP_WIDTH, y2));
         return final;
     }
 

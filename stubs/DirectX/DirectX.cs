@@ -79,6 +79,25 @@ namespace Microsoft.DirectX
             return m;
         }
 
+        public static Matrix operator *(Matrix a, Matrix b)
+        {
+            float[] x = a.Rows(), y = b.Rows(), r = new float[16];
+            for (int i = 0; i < 4; i++)
+                for (int j = 0; j < 4; j++)
+                    for (int k = 0; k < 4; k++)
+                        r[i * 4 + j] += x[i * 4 + k] * y[k * 4 + j];
+            return new Matrix
+            {
+                M11 = r[0], M12 = r[1], M13 = r[2], M14 = r[3], M21 = r[4], M22 = r[5], M23 = r[6], M24 = r[7],
+                M31 = r[8], M32 = r[9], M33 = r[10], M34 = r[11], M41 = r[12], M42 = r[13], M43 = r[14], M44 = r[15]
+            };
+        }
+
+        private float[] Rows()
+        {
+            return new[] { M11, M12, M13, M14, M21, M22, M23, M24, M31, M32, M33, M34, M41, M42, M43, M44 };
+        }
+
         public static Matrix RotationY(float angle)
         {
             Matrix m = new Matrix();
@@ -101,6 +120,7 @@ namespace Microsoft.DirectX.Direct3D
     public enum LockFlags { None = 0 }
     [Flags] public enum CreateFlags { SoftwareVertexProcessing = 0x20, HardwareVertexProcessing = 0x40 }
     [Flags] public enum ClearFlags { Target = 1, ZBuffer = 2, Stencil = 4 }
+    public enum DepthFormat { Unknown = 0, D16 = 80 }
     [Flags] public enum Usage { None = 0, WriteOnly = 8, Dynamic = 0x200 }
     [Flags] public enum VertexFormats { None = 0, Position = 2, Transformed = 4, Diffuse = 0x40 }
 
@@ -108,6 +128,8 @@ namespace Microsoft.DirectX.Direct3D
     {
         public bool Windowed;
         public SwapEffect SwapEffect;
+        public bool EnableAutoDepthStencil;
+        public DepthFormat AutoDepthStencilFormat;
     }
 
     public class RenderStates
@@ -176,6 +198,7 @@ namespace Microsoft.DirectX.Direct3D
         public IndexBuffer Indices;
         public VertexBuffer StreamSource;
         public Color ClearColor;
+        public ClearFlags ClearedBuffers;
         public bool InScene;
         public int Presents;
         public PrimitiveType LastPrimitiveType;
@@ -191,6 +214,7 @@ namespace Microsoft.DirectX.Direct3D
         public void Clear(ClearFlags flags, Color color, float zdepth, int stencil)
         {
             ClearColor = color;
+            ClearedBuffers = flags;
         }
 
         public void BeginScene()

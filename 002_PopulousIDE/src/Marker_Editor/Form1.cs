@@ -245,6 +245,8 @@ namespace Marker_Editor {
         }
 
         private void ChangeIndex(object sender, EventArgs e) {
+            // Clearing the list for a new map leaves no selection (-1); InitialSetup selects again.
+            if (l_markers.SelectedIndex < 0) return;
             ChangeSelectedMarker();
         }
 

@@ -144,40 +144,44 @@ namespace Populous_IDE
         {
             try
             {
-                frm2DMapView MapView = new frm2DMapView();
-                MapView.SetLandData(ref Manager);
-                MapView.Display = ImageInfo.drawingSize;
-                MapView.EditingMode = ImageInfo.drawingMode;
-                MapView.Show_Objects = ImageInfo.renderObjects;
-                // The picture is taken from this view, so its options are set before the objects
-                // are drawn into it.
-                cByteArrayPicture Image = MapView.Bitmap;
-
-                // Objects are drawn only in the object mode with Show objects ticked. Other modes
-                // ignore the checkbox here.
-                if (ImageInfo.drawingMode == TwoDeeDrawMode.LandAndObjects && ImageInfo.renderObjects)
+                using (frm2DMapView MapView = new frm2DMapView())
                 {
-                    MapView.DrawAllObjects(1.0, 1.0);
-                }
-                // The bitmap is built before the dialog opens, so a cancelled dialog still pays
-                // for the render.
-                Bitmap Picture = Image.ExportBitmap(ImageInfo.bits);
-                SaveFileDialog SFD = SDLG();
-                DialogResult Result = SFD.ShowDialog();
+                    MapView.SetLandData(ref Manager);
+                    MapView.Display = ImageInfo.drawingSize;
+                    MapView.EditingMode = ImageInfo.drawingMode;
+                    MapView.Show_Objects = ImageInfo.renderObjects;
+                    // The picture is taken from this view, so its options are set before the objects
+                    // are drawn into it.
+                    cByteArrayPicture Image = MapView.Bitmap;
 
-                // A cancelled dialog writes nothing and still returns true.
-                if (Result != DialogResult.Cancel && SFD.FilterIndex >= 0)
-                {
-                    // Converts the 1-based FilterIndex to the 0-based Formats index, e.g. PNG at 4
-                    // becomes 3.
-                    int FilterID = SFD.FilterIndex -1;
+                    // Objects are drawn only in the object mode with Show objects ticked. Other modes
+                    // ignore the checkbox here.
+                    if (ImageInfo.drawingMode == TwoDeeDrawMode.LandAndObjects && ImageInfo.renderObjects)
+                    {
+                        MapView.DrawAllObjects(1.0, 1.0);
+                    }
+                    // The bitmap is built before the dialog opens, so a cancelled dialog still pays
+                    // for the render.
+                    using (Bitmap Picture = Image.ExportBitmap(ImageInfo.bits))
+                    using (SaveFileDialog SFD = SDLG())
+                    {
+                        DialogResult Result = SFD.ShowDialog();
 
-                    string FilterString = SFD.FileName;
-                    txtFilename.Text = FilterString;
-                    // The format comes from the chosen filter, not from the extension typed in the
-                    // file name.
-                    ImageInfo.format = Formats[FilterID];
-                    Picture.Save(FilterString, ImageInfo.format);                
+                        // A cancelled dialog writes nothing and still returns true.
+                        if (Result != DialogResult.Cancel && SFD.FilterIndex >= 0)
+                        {
+                            // Converts the 1-based FilterIndex to the 0-based Formats index, e.g. PNG at 4
+                            // becomes 3.
+                            int FilterID = SFD.FilterIndex -1;
+
+                            string FilterString = SFD.FileName;
+                            txtFilename.Text = FilterString;
+                            // The format comes from the chosen filter, not from the extension typed in the
+                            // file name.
+                            ImageInfo.format = Formats[FilterID];
+                            Picture.Save(FilterString, ImageInfo.format);                
+                        }
+                    }
                 }
             }
             catch(Exception e)

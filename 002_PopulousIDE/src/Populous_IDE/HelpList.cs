@@ -18,6 +18,7 @@ namespace Populous_IDE {
                 "To use this tool, simply set the desired settings and click on the map area to use the tool", "Island Tool");
                 
             help.ShowDialog();
+            help.Dispose();
         }
 
         public static void Help2() {
@@ -28,21 +29,25 @@ namespace Populous_IDE {
                 "Sea Level Tool");
 
             help.ShowDialog();
+            help.Dispose();
         }
 
         public static void Help3() {
             frmHelp help = new frmHelp("Use this to edit the map manually with the desired settings", "Left Mouse: Raise" + '\n' + "Right Mouse: Lower", "TileEdit Tool");
             help.ShowDialog();
+            help.Dispose();
         }
 
         public static void Help4() {
             frmHelp help = new frmHelp("Use this to smooth the map manually with the cursor", "Left Mouse: Smooth", "Smooth Tool");
             help.ShowDialog();
+            help.Dispose();
         }
 
         public static void Help5() {
             frmHelp help = new frmHelp("This tool will raise the land under the cursor by varying degrees and sizes", "Left Mouse: Raise", "Raise Tool");
             help.ShowDialog();
+            help.Dispose();
         }
 
         public static void Help6() {
@@ -54,6 +59,7 @@ namespace Populous_IDE {
                                         "Seed: used to initialise the random class " + '\n' + '\n' +
                                         "Players: the number of players this map is for " , "Random Map Tool");
             help.ShowDialog();
+            help.Dispose();
         }
         
         private void HelpChange(object sender, TreeViewEventArgs e) {

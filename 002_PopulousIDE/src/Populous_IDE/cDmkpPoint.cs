@@ -55,9 +55,9 @@ namespace Populous_IDE
 
         public static cDmkpPoint PopToWin(int x, int y, TwoDeeMapDisplaySize CurrentFactor)
         {
-            // This divides by the factor as well as swapping the axes, so it does not reverse
-            // WinToPop; with a factor value of 4, (8, 20) becomes (5, 2).
-            return new cDmkpPoint(y / (int)CurrentFactor, x / (int)CurrentFactor, TwoDeeMapDisplaySize.Populous, CoordinatesMode.Windows);
+            // This multiplies by the factor as well as swapping the axes, so it reverses WinToPop
+            // to the cell's top-left pixel; with a factor value of 4, (4, 10) becomes (40, 16).
+            return new cDmkpPoint(y * (int)CurrentFactor, x * (int)CurrentFactor, TwoDeeMapDisplaySize.Populous, CoordinatesMode.Windows);
         }
     }
 }

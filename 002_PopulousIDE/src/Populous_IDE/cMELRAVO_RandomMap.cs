@@ -46,8 +46,8 @@ namespace Populous_IDE
         public cMELRAVO_RandomMap()
         {
             System.Random r = new Random();
-            // Random.Next has an exclusive upper bound, so this picks 2 or 3 players.
-            Initialise(r.Next(), r.Next(MinPlayers, MaxPlayers), new cMELRAVO_RandomMap_Attributes());
+            // Random.Next has an exclusive upper bound, so this picks 2 to 4 players.
+            Initialise(r.Next(), r.Next(MinPlayers, MaxPlayers + 1), new cMELRAVO_RandomMap_Attributes());
         }
 
         public cMELRAVO_RandomMap(int seed, int players, cMELRAVO_RandomMap_Attributes MapAttributes)
@@ -93,7 +93,7 @@ namespace Populous_IDE
         public void GenerateNew()
         {
             System.Random r = new Random();
-            GenerateNew(r.Next(), r.Next(MinPlayers, MaxPlayers), new cMELRAVO_RandomMap_Attributes());
+            GenerateNew(r.Next(), r.Next(MinPlayers, MaxPlayers + 1), new cMELRAVO_RandomMap_Attributes());
         }
 
         public void GenerateNew(int seed, int players, cMELRAVO_RandomMap_Attributes MapAttributes)
@@ -441,9 +441,6 @@ namespace Populous_IDE
             cLandAreaInfo lai = new cLandAreaInfo(x, y);
 
             int a, b; //X and Y coords
-            // The number of perimeter steps is 8 times the radius as passed in. For example, a
-            // radius of 10 gives 80 points spaced 2π/80 apart.
-            int profundo = 8 * radius;
             double Pi = Math.PI;
 
             if (radius < 3)
@@ -454,6 +451,9 @@ namespace Populous_IDE
             {
                 radius = 50;
             }
+            // The number of perimeter steps is 8 times the clamped radius. For example, a radius
+            // of 10 gives 80 points spaced 2π/80 apart.
+            int profundo = 8 * radius;
 
             for (double d = 0; d < 2.0 * Pi; d = d + 2.0 * Pi / (double)profundo)
             {

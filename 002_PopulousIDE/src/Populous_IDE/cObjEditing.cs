@@ -182,7 +182,7 @@ namespace Populous_IDE
                 // same tile.
                 Index = rand.Next(count);
                 // rand.Next(1, 6) yields tree types 1..5; tribe 255 is used for every placed item.
-                Place(255, (byte)rand.Next(1, 6), 5, Terrain[Index].x, Terrain[Index].y);
+                if (!Place(255, (byte)rand.Next(1, 6), 5, Terrain[Index].x, Terrain[Index].y)) break;
                 Delete(Index);
                 count--;
             }
@@ -221,7 +221,7 @@ namespace Populous_IDE
             for (int i = 0; i < wilds; i++)
             {
                 Index = rand.Next(count);
-                Place(255, 1, 1, Terrain[Index].x, Terrain[Index].y);
+                if (!Place(255, 1, 1, Terrain[Index].x, Terrain[Index].y)) break;
                 Delete(Index);
                 count--;
             }
@@ -231,16 +231,16 @@ namespace Populous_IDE
 
 
         /// <summary>
-        /// Items go into the first free slot. When no slot is free, an error box is shown for each
-        /// remaining item and that item is skipped.
+        /// Items go into the first free slot. When no slot is free, an error box is shown and false
+        /// is returned, so the caller stops placing.
         /// </summary>
-        private void Place(byte tribe, byte type, byte group, byte x, byte y)
+        private bool Place(byte tribe, byte type, byte group, byte x, byte y)
         {
             int free = freeunit();
             if (free == -1)
             {
                 MBox.ErrorBox("Error! Maxium objects reached! Operation halted.");
-                return;
+                return false;
             }
 
             objs[free].utribe = tribe;
@@ -251,6 +251,7 @@ namespace Populous_IDE
             objs[free].ux = (byte)(y * 2);
             objs[free].uy = (byte)(x * 2);
             objs[free].uangle = 0;
+            return true;
         }
         int freeunit()
         {

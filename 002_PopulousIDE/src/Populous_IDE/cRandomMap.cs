@@ -60,6 +60,7 @@ namespace Populous_IDE
             }
             else //its false so need to check if OVE or TVB is true
             {
+                this.IVO = false;
                 if (this.IVO == false && this.OVE == false && this.TVB == false) { this.none = true; }
                 else { this.none = false; }
             }
@@ -74,6 +75,7 @@ namespace Populous_IDE
             }
             else //its false so need to check if IVO or TVB is true
             {
+                this.OVE = false;
                 if (this.IVO == false && this.OVE == false && this.TVB == false) { this.none = true; }
                 else { this.none = false; }
             }
@@ -88,6 +90,7 @@ namespace Populous_IDE
             }
             else //its false so need to check if IVO or OVE is true
             {
+                this.TVB = false;
                 if (this.IVO == false && this.OVE == false && this.TVB == false) { this.none = true; }
                 else { this.none = false; }
             }

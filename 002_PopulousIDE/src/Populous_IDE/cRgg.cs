@@ -113,7 +113,7 @@ namespace Populous_IDE
                                         // around the tile, and the block wraps at the map edges
                                         // through mv.
                                         cou = (ushort)(R.Next(2000) + 500);
-                                        theMap.LandData[mv(x, xx - 3), mv(y, yy - 3)] = (ushort)(theMap.LandData[mv(x, xx - 1), mv(y, yy - 1)] + cou);
+                                        theMap.LandData[mv(x, xx - 3), mv(y, yy - 3)] = (ushort)(theMap.LandData[mv(x, xx - 3), mv(y, yy - 3)] + cou);
                                     }
                                 }
                             }
@@ -295,7 +295,7 @@ namespace Populous_IDE
                     d2 = 0; d--;     //if this attempt is taking too long, decrease required distance
                 }
                 TerrainData td = new TerrainData();
-                test = R.Next(terrDat.Length - 1);
+                test = R.Next(terrDat.Length);
                 td = terrDat[test];     //get a possible spawn position from the array
                 x = td.x;
                 y = td.y;

@@ -479,12 +479,7 @@ namespace Populous_IDE
                 UpdateMarkers(x1, y1);
                 UpdateMarkers(x2, y2);
             }
-            else 
-            { 
-                // In LandOnly mode there is nothing to overlay, and the method returns before the
-                // refresh, so the picture box is not updated even when refresh is true.
-                return; 
-            }
+            // In LandOnly mode there is nothing to overlay; only the tiles are refreshed.
             if (refresh)
 			{
                 imgMap.Image = bMap.getBitmap();
@@ -501,8 +496,8 @@ namespace Populous_IDE
             {
                 for (int i = 0; i < max_objects; i++)
                 {
-                    // Only objects whose stored coordinates exactly equal x and y are redrawn.
-                    if (!Map.objs[i].isEmpty() && Map.objs[i].ux == x && Map.objs[i].uy == y)
+                    // Objects are drawn at (uy / 2, ux / 2), so those on tile (x, y) are redrawn.
+                    if (!Map.objs[i].isEmpty() && Map.objs[i].uy / 2 == x && Map.objs[i].ux / 2 == y)
                     {
                         //create rectangle in drawing region for each object in the game
                         DrawObject(i, 0.25, 0.25);
@@ -513,7 +508,7 @@ namespace Populous_IDE
             {
                 for (int i = 0; i < max_objects; i++)
                 {
-                    if (!Map.objs[i].isEmpty() && Map.objs[i].ux == x && Map.objs[i].uy == y)
+                    if (!Map.objs[i].isEmpty() && Map.objs[i].uy / 2 == x && Map.objs[i].ux / 2 == y)
                     {
                         //create rectangle in drawing region for each object in the game
                         DrawObject(i, 1, 1);
@@ -533,9 +528,9 @@ namespace Populous_IDE
                 //draw markers
                 for (int i = 0; i < max_markers; i++)
                 {
-                    // Markers are matched on exact x and y; no marker drawn over this spot in
-                    // another position is repainted.
-                    if (Map.Header.MarkerList[i].x == x && Map.Header.MarkerList[i].y == y)
+                    // Markers are drawn at (y / 2, x / 2), so those on tile (x, y) are repainted; no
+                    // marker drawn over this spot from another tile is.
+                    if (Map.Header.MarkerList[i].y / 2 == x && Map.Header.MarkerList[i].x / 2 == y)
                     {
                         DrawMarker(i);
                     }
@@ -548,14 +543,14 @@ namespace Populous_IDE
         private void DrawObject(int index, double normal, double buildings)
         {
             if (buildings == 0) { buildings = 1; } if (normal == 0) { normal = 1; }
-            // The cut-off here is below 6, so at factor 5 this draws a 1.5 times square, while
-            // DrawAllObjects uses the same size as the tile at factor 5.
+            // Below factor 6 the square is 1.5 tiles, or one tile at factor 5, as in DrawAllObjects.
+            double size = FactorNumber == 5 ? 1.0 : 1.5;
             if (FactorNumber < 6)
             {
-                bMap.drawRectangle(Map.objs[index].uy / 2 * FactorNumber, Map.objs[index].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * 1.5), (int)(((double)FactorNumber) * 1.5), ModifyTransparency(normal, Map.objs[index].TribeColour), Map.objs[index].Selected ? ModifyTransparency(normal, Color.Yellow) : ModifyTransparency(normal, Color.Black));
+                bMap.drawRectangle(Map.objs[index].uy / 2 * FactorNumber, Map.objs[index].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * size), (int)(((double)FactorNumber) * size), ModifyTransparency(normal, Map.objs[index].TribeColour), Map.objs[index].Selected ? ModifyTransparency(normal, Color.Yellow) : ModifyTransparency(normal, Color.Black));
                 if (Map.objs[index].Selected && Map.objs[index].IsEffectLandBridge())
                 {
-                    bMap.drawRectangle(Map.objs[index].E_LB_Y / 2 * FactorNumber, Map.objs[index].E_LB_X / 2 * FactorNumber, (int)(((double)FactorNumber) * 1.5), (int)(((double)FactorNumber) * 1.5), ModifyTransparency(normal, Color.Pink), ModifyTransparency(normal, Color.Black));
+                    bMap.drawRectangle(Map.objs[index].E_LB_Y / 2 * FactorNumber, Map.objs[index].E_LB_X / 2 * FactorNumber, (int)(((double)FactorNumber) * size), (int)(((double)FactorNumber) * size), ModifyTransparency(normal, Color.Pink), ModifyTransparency(normal, Color.Black));
                 }
             }
             else if (Map.objs[index].ugroup != 2)

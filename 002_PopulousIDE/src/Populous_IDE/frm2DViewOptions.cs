@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Populous_IDE
@@ -420,14 +422,16 @@ namespace Populous_IDE
     }
 
     /// <summary>
-    /// Clamps the autosave interval in minutes to 1..100; empty or zero becomes "10". Setting Text
-    /// re-enters this handler once with the corrected value.
+    /// Clamps the autosave interval in minutes to 1..100; empty, pasted non-digits or zero become
+    /// "10", and digits too many for an int "100". Setting Text re-enters this handler once with the
+    /// corrected value.
     /// </summary>
     private void txtAutosaveInterval_TextChanged(object sender, EventArgs e)
     {
-        if (txtAutosaveInterval.Text == "")
+        int minutes;
+        if (!Int32.TryParse(txtAutosaveInterval.Text, NumberStyles.None, null, out minutes))
         {
-            txtAutosaveInterval.Text = "10";
+            txtAutosaveInterval.Text = txtAutosaveInterval.Text != "" && txtAutosaveInterval.Text.All(Char.IsDigit) ? "100" : "10";
         }
         if (Convert.ToInt32(txtAutosaveInterval.Text) == 0)
         {
@@ -440,13 +444,14 @@ namespace Populous_IDE
     }
 
     /// <summary>
-    /// Each assignment to Text re-raises this handler, so fixes chain: empty becomes "1000"; a
-    /// single digit gets a "0" appended, e.g. "5" becomes "50"; zero becomes "1000"; anything above
-    /// 10000 is clamped. MaxLength 5 keeps the parse within int range.
+    /// Each assignment to Text re-raises this handler, so fixes chain: empty or pasted non-digits
+    /// become "1000"; a single digit gets a "0" appended, e.g. "5" becomes "50"; zero becomes
+    /// "1000"; anything above 10000 is clamped. MaxLength 5 keeps the parse within int range.
     /// </summary>
     private void txtFlashInterval_TextChanged(object sender, EventArgs e)
     {
-        if (txtFlashInterval.Text == "")
+        int milliseconds;
+        if (!Int32.TryParse(txtFlashInterval.Text, NumberStyles.None, null, out milliseconds))
         {
             txtFlashInterval.Text = "1000";
         }

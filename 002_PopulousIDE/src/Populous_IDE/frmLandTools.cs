@@ -57,31 +57,32 @@ namespace Populous_IDE
         /// <summary>
         /// Each radio handler raises ToolChangeEvent with the properties from the previous
         /// selection, then rebuilds them via GetInformation, so listeners get the new brush type
-        /// first and the matching sizes in the following update.
+        /// first and the matching sizes in the following update. The button being unchecked raises
+        /// no ToolChangeEvent.
         /// </summary>
         private void r_Normal_CheckedChanged(object sender, EventArgs e)
         {
-            ToolChangeEvent(BrushType.Normal, ToolProperties);
+            if (r_Normal.Checked) ToolChangeEvent(BrushType.Normal, ToolProperties);
             GetInformation();
         }
         private void r_Smooth_CheckedChanged(object sender, EventArgs e)
         {
-            ToolChangeEvent(BrushType.Smooth, ToolProperties);
+            if (r_Smooth.Checked) ToolChangeEvent(BrushType.Smooth, ToolProperties);
             GetInformation();
         }
         private void r_Drag_CheckedChanged(object sender, EventArgs e)
         {
-            ToolChangeEvent(BrushType.Drag, ToolProperties);
+            if (r_Drag.Checked) ToolChangeEvent(BrushType.Drag, ToolProperties);
             GetInformation();
         }
         private void r_Hill_CheckedChanged(object sender, EventArgs e)
         {
-            ToolChangeEvent(BrushType.Hill, ToolProperties);
+            if (r_Hill.Checked) ToolChangeEvent(BrushType.Hill, ToolProperties);
             GetInformation();
         }
         private void r_Island_CheckedChanged(object sender, EventArgs e)
         {
-            ToolChangeEvent(BrushType.Island, ToolProperties);
+            if (r_Island.Checked) ToolChangeEvent(BrushType.Island, ToolProperties);
             GetInformation();
         }
 

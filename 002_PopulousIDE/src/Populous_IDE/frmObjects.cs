@@ -781,7 +781,8 @@ namespace Populous_IDE {
         /// Raises HideEvent whenever the window becomes hidden, whether by closing or by code.
         /// </summary>
         protected override void OnVisibleChanged(EventArgs e) {
-            if (!this.Visible) HideEvent();
+            if (!this.Visible && HideEvent != null) HideEvent();
+            base.OnVisibleChanged(e);
         }
 
         /// <summary>
@@ -939,12 +940,14 @@ namespace Populous_IDE {
         }
 
         /// <summary>
-        /// A click on empty space leaves nothing selected, so listeners get -1 as the new index.
+        /// A click on empty space leaves nothing selected, so listeners get -1 as the new index and
+        /// the settings panels are hidden.
         /// </summary>
         private void MouseUpEvent(object sender, MouseEventArgs e) {
             if (lstObjs.SelectedItems.Count < 1) {
                 CurItem = null;
-                ObjectChangedEvent(OldIndex, -1);
+                if (ObjectChangedEvent != null) ObjectChangedEvent(OldIndex, -1);
+                ShowPanel();
                 return;
             }
 
@@ -1089,11 +1092,12 @@ namespace Populous_IDE {
         }
 
         /// <summary>
-        /// Allows backspace (char 8), digits and '.' only. Pasted text is not filtered here.
+        /// Allows backspace (char 8) and digits only, as the boxes hold whole numbers. Pasted text
+        /// is not filtered here.
         /// </summary>
         private void txtTriggersKeyPressEvents(object sender, KeyPressEventArgs e) {
             if (e.KeyChar == 8) return;
-            if ((e.KeyChar == '.') | ((e.KeyChar >= '0') & (e.KeyChar <= '9'))) return;
+            if ((e.KeyChar >= '0') & (e.KeyChar <= '9')) return;
             e.Handled = true;
         }
 

@@ -108,10 +108,11 @@ namespace Populous_IDE
 
                // Both temp files sit beside the exe and are truncated on every run, so a second
                // generation overwrites the previous preview.
-               System.IO.FileStream data = new System.IO.FileStream(Application.StartupPath + "\\rndmaptemp.dat", System.IO.FileMode.Create, System.IO.FileAccess.Write);
-               System.IO.FileStream head = new System.IO.FileStream(Application.StartupPath + "\\rndmaptemp.hdr", System.IO.FileMode.Create, System.IO.FileAccess.Write);
+               System.IO.FileStream data = null, head = null;
                 try
                 {
+                    data = new System.IO.FileStream(Application.StartupPath + "\\rndmaptemp.dat", System.IO.FileMode.Create, System.IO.FileAccess.Write);
+                    head = new System.IO.FileStream(Application.StartupPath + "\\rndmaptemp.hdr", System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     System.IO.BinaryWriter levelwriter = new System.IO.BinaryWriter(data);
                     System.IO.BinaryWriter headerwriter = new System.IO.BinaryWriter(head);
 
@@ -123,8 +124,11 @@ namespace Populous_IDE
                     // resets it to false.
                     generatedSuccessfully = true;
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    // Nothing older is loaded in place of the map that could not be written
+                    QuaraNix.MBox.ErrorBox(ex.Message);
+                    return;
                 }
                 finally
                 {
@@ -135,8 +139,7 @@ namespace Populous_IDE
                 }
                 #endregion
                 #region Load it
-                 // The map is reloaded even when the writes above threw, so the preview can show
-                 // an older temp file or fail to load if none exists.
+                 // The map is reloaded from the temp file just written.
                  ManTemp.LoadMap(Application.StartupPath+"\\rndmaptemp.dat");
                 this.DrawAll();
                 #endregion

@@ -174,10 +174,11 @@ namespace Populous_IDE.SDT
         {
             bool b = false;
 
-            BinaryReader br = new BinaryReader(File.Open(fname, FileMode.Open, FileAccess.Read));
+            BinaryReader br = null;
 
             try
             {
+                br = new BinaryReader(File.Open(fname, FileMode.Open, FileAccess.Read));
                 RIFF = br.ReadInt32();
 
                 if (RIFF != iRIFF)
@@ -222,8 +223,8 @@ namespace Populous_IDE.SDT
 
                 wfChannels = br.ReadUInt16();
                 wfSamplesPerSec = br.ReadUInt32();
-                wfBlockAlign = br.ReadUInt16();
                 wfAvgBytesPerSec = br.ReadUInt32();
+                wfBlockAlign = br.ReadUInt16();
                 wfBitsPerSample = br.ReadUInt16();
                 DATABlockType = br.ReadUInt32();
 
@@ -266,11 +267,13 @@ namespace Populous_IDE.SDT
         {
             bool b = true;
 
-            FileStream fs = new FileStream(fname, FileMode.Create, FileAccess.Write);
-            BinaryWriter w = new BinaryWriter(fs);
+            FileStream fs = null;
+            BinaryWriter w = null;
 
             try
             {
+                fs = new FileStream(fname, FileMode.Create, FileAccess.Write);
+                w = new BinaryWriter(fs);
                 w.Write(this.RIFF);
                 w.Write(RIFFBlockSize);
                 w.Write(RIFFBlockType);

@@ -643,8 +643,8 @@ namespace Populous_IDE.SDT
                         cPopSound curSnd = soundManager.getSound(i);
                         // NUL characters are stripped from the title before it is used as a file
                         // name. Files with the same title overwrite each other in the export
-                        // folder.
-                        curSnd.ExportAsWavFile(popPath + "\\exportedWAV\\" + curSnd.Title.Replace("\0", "") + ".WAV");
+                        // folder. An empty slot has nothing to export.
+                        if (curSnd != null) curSnd.ExportAsWavFile(popPath + "\\exportedWAV\\" + curSnd.Title.Replace("\0", "") + ".WAV");
                     }
                     MBox.InfoBox(string.Format("WAV files exported successfully to: {0}/exportedWAV/", popPath));
                 }
@@ -654,7 +654,7 @@ namespace Populous_IDE.SDT
                     for (i = 0; i < soundManager.Count; i++)
                     {
                         cPopSound curSnd = soundManager.getSound(i);
-                        curSnd.ExportAsWavFile(popPath + "\\exportedWAV\\" + curSnd.Title.Replace("\0", "") + ".WAV");
+                        if (curSnd != null) curSnd.ExportAsWavFile(popPath + "\\exportedWAV\\" + curSnd.Title.Replace("\0", "") + ".WAV");
                     }
                     MBox.InfoBox(string.Format("WAV files exported successfully to: {0}/exportedWAV/", popPath));
                 }

@@ -14,6 +14,7 @@ namespace Populous_IDE.ThreeDeeView
     {
         private const int TileWidth = 10;
         private const double PI = 3.1415926535897931;
+        private const float RotationStep = (float)(PI / 18);
 
         Microsoft.DirectX.Direct3D.Device device;
         Vector3 CameraTarget = new Vector3(100, 100, 10);
@@ -56,12 +57,13 @@ namespace Populous_IDE.ThreeDeeView
         }
 
         /// <summary>
-        /// Only the reference changes here; the vertex buffer built from the earlier map is not
-        /// rebuilt.
+        /// The vertices are rebuilt from the new map and drawn.
         /// </summary>
         public void SetManager(cMapManager Manager)
         {
             Map = Manager;
+            InitialiseVertices();
+            DrawAll();
         }
 
         private void InitialiseDevice(ctlDXView control)
@@ -72,6 +74,8 @@ namespace Populous_IDE.ThreeDeeView
             presentParams.Windowed = true;
 
             presentParams.SwapEffect = SwapEffect.Discard;
+            presentParams.EnableAutoDepthStencil = true;
+            presentParams.AutoDepthStencilFormat = DepthFormat.D16;
 
             device = new Microsoft.DirectX.Direct3D.Device(0, DeviceType.Hardware, control, CreateFlags.SoftwareVertexProcessing, presentParams);
 
@@ -96,7 +100,7 @@ namespace Populous_IDE.ThreeDeeView
         }
         public void DrawAll()
         {
-            device.Clear(ClearFlags.Target, Color.DarkSlateBlue, 1.0f, 0);
+            device.Clear(ClearFlags.Target | ClearFlags.ZBuffer, Color.DarkSlateBlue, 1.0f, 0);
             device.BeginScene();
             device.DrawUserPrimitives(PrimitiveType.TriangleStrip, 4, VertexArray);
             device.SetStreamSource(0, VB,0);
@@ -171,23 +175,23 @@ namespace Populous_IDE.ThreeDeeView
 
         public void RotateCameraLeft()
         {
-            CameraAngle = CameraAngle - 0;
+            CameraAngle = CameraAngle - RotationStep;
             while (CameraAngle < (Math.PI*2))
             { 
                 CameraAngle = CameraAngle + (float)(PI*2);
             }
-            device.Transform.View = Matrix.RotationY(CameraAngle);
+            device.Transform.View = Matrix.RotationY(CameraAngle) * Matrix.LookAtLH(CameraLocation, CameraTarget, UpVector);
             DrawAll();
         }
 
         public void RotateCameraRight()
         {
-            CameraAngle = CameraAngle + 0;
+            CameraAngle = CameraAngle + RotationStep;
             while (CameraAngle > (Math.PI*2))
             { 
                 CameraAngle = CameraAngle - (float)(PI*2);
             }
-            device.Transform.View = Matrix.RotationY(CameraAngle);
+            device.Transform.View = Matrix.RotationY(CameraAngle) * Matrix.LookAtLH(CameraLocation, CameraTarget, UpVector);
             DrawAll();
         }
 

@@ -24,11 +24,11 @@ namespace Populous_IDE.ThreeDeeView
 
         /// <summary>
         /// KeyPreview is on, so the form sees key presses before the focused DirectX view does.
-        /// Only left and right turn the camera.
+        /// Only left and right turn the camera. Arrow keys raise KeyDown, not KeyPress.
         /// </summary>
-        private void PressKeys(object sender, KeyPressEventArgs e)
+        private void PressKeys(object sender, KeyEventArgs e)
         {
-            switch ((Keys)e.KeyChar)
+            switch (e.KeyCode)
             {
                 case Keys.Left: { Renderer.RotateCameraLeft();break; }
                 case Keys.Right: { Renderer.RotateCameraRight(); break; }
@@ -113,7 +113,7 @@ namespace Populous_IDE.ThreeDeeView
             this.MinimizeBox = false;
             this.Name = "frm3DMapView";
             this.Text = "frm3DMapView";
-            this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.PressKeys);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.PressKeys);
             this.ResumeLayout(false);
 
         }
