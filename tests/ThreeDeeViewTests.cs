@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -53,15 +54,28 @@ namespace Tests
                 Assert.Equal(presents + 2, device.Presents);
                 Assert.Equal(start.M11, device.Transform.View.M11, 3);
                 Assert.Equal(start.M43, device.Transform.View.M43, 3);
-                ScreenUser.Call(view, "OnKeyDown", new KeyEventArgs(Keys.Left));
-                Assert.Equal(presents + 3, device.Presents);
-                Assert.NotEqual(start.M11, device.Transform.View.M11, 3);
 
                 // another map's land is shown once it is handed over
                 cMapManager other = new cMapManager();
                 other.LandData[5, 90] = 777;
                 renderer.SetManager(other);
                 Assert.Equal(777f, ((CustomVertex.PositionColored[])device.StreamSource.Data)[5 + 90 * 128].Position.Y);
+            }
+
+            // the Left key pressed on the view, handled by the window's own message loop, turns it too
+            using (frm3DMapView keyed = new frm3DMapView(map))
+            using (ScreenUser user = new ScreenUser(f =>
+                {
+                    Process.Start("xdotool", "search --onlyvisible --name ^frm3DMapView$ windowfocus --sync key Left");
+                    Timer wait = new Timer { Interval = 2000 };
+                    wait.Tick += delegate { wait.Stop(); f.Close(); };
+                    wait.Start();
+                }))
+            {
+                Device device = Private<Device>(Private<cPopulous3DRenderer>(keyed, "Renderer"), "device");
+                Microsoft.DirectX.Matrix start = device.Transform.View;
+                keyed.ShowDialog();
+                Assert.NotEqual(start.M11, device.Transform.View.M11, 3);
             }
         }
     }

@@ -7,5 +7,13 @@ namespace Populous_IDE
     /// </summary>
     public class ctlDXView : UserControl
     {
+        /// <summary>
+        /// Left and right turn the camera, so they reach the form's key handler instead of moving
+        /// the focus
+        /// </summary>
+        protected override bool IsInputKey(Keys keyData)
+        {
+            return keyData == Keys.Left || keyData == Keys.Right || base.IsInputKey(keyData);
+        }
     }
 }
