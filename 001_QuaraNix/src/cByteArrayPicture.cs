@@ -31,7 +31,8 @@ public class cByteArrayPicture
     }
     ~cByteArrayPicture()
     {
-        pin.Free();
+        if (pin.IsAllocated)
+            pin.Free();
     }
     // Move values on an x, y point so that they wrap around the map
     private int MV_X(int v, int n)
