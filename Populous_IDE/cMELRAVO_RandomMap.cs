@@ -453,9 +453,9 @@ namespace Populous_IDE
             }
             // The number of perimeter steps is 8 times the clamped radius. For example, a radius
             // of 10 gives 80 points spaced 2π/80 apart.
-            int profundo = 8 * radius;
+            int steps = 8 * radius;
 
-            for (double d = 0; d < 2.0 * Pi; d = d + 2.0 * Pi / (double)profundo)
+            for (double d = 0; d < 2.0 * Pi; d = d + 2.0 * Pi / (double)steps)
             {
                 a = (int)(Math.Cos(d) * radius);
                 b = (int)(Math.Sin(d) * radius);

@@ -174,12 +174,12 @@ namespace Populous_IDE
                             // becomes 3.
                             int FilterID = SFD.FilterIndex -1;
 
-                            string FilterString = SFD.FileName;
-                            txtFilename.Text = FilterString;
+                            string FileName = SFD.FileName;
+                            txtFilename.Text = FileName;
                             // The format comes from the chosen filter, not from the extension typed in the
                             // file name.
                             ImageInfo.format = Formats[FilterID];
-                            Picture.Save(FilterString, ImageInfo.format);                
+                            Picture.Save(FileName, ImageInfo.format);                
                         }
                     }
                 }

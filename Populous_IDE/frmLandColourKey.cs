@@ -184,13 +184,13 @@ namespace Populous_IDE
             Graphics gfx = e.Graphics;
 
             // Only Land Drawing
-            Rectangle LowRes = new Rectangle(LeftX, Y, width, height);
-            Rectangle HighRes = new Rectangle(RightX, Y, width, height);
+            Rectangle LandModeColumn = new Rectangle(LeftX, Y, width, height);
+            Rectangle OtherModeColumn = new Rectangle(RightX, Y, width, height);
 
             Rectangle InvalidRange = new Rectangle(InvalidLeftX, InvalidLeftY, InvalidWidth, InvalidHeight);
 
-            Rectangle WaterLowRes = new Rectangle(WaterLeftX, WaterLeftY, WaterWidth, WaterHeight);
-            Rectangle WaterObj = new Rectangle(WaterLeftX, ObjWaterLeftY, WaterWidth, WaterHeight);
+            Rectangle WaterLandMode = new Rectangle(WaterLeftX, WaterLeftY, WaterWidth, WaterHeight);
+            Rectangle WaterOtherMode = new Rectangle(WaterLeftX, ObjWaterLeftY, WaterWidth, WaterHeight);
 
             Color CurrentColor = Color.Red;
          
@@ -215,15 +215,15 @@ namespace Populous_IDE
             gfx.DrawRectangle(new Pen(Color.Black), InvalidRange);
 
             // Height 0 gives the water colour for each draw mode.
-            gfx.FillRectangle(new SolidBrush(frm2DMapView.PublicMakeColour(0, TwoDeeDrawMode.LandOnly)), WaterLowRes);
-            gfx.DrawRectangle(new Pen(Color.Black), WaterLowRes);
+            gfx.FillRectangle(new SolidBrush(frm2DMapView.PublicMakeColour(0, TwoDeeDrawMode.LandOnly)), WaterLandMode);
+            gfx.DrawRectangle(new Pen(Color.Black), WaterLandMode);
 
-            gfx.FillRectangle(new SolidBrush(frm2DMapView.PublicMakeColour(0, TwoDeeDrawMode.LandAndMarkers)), WaterObj);
-            gfx.DrawRectangle(new Pen(Color.Black), WaterObj);
+            gfx.FillRectangle(new SolidBrush(frm2DMapView.PublicMakeColour(0, TwoDeeDrawMode.LandAndMarkers)), WaterOtherMode);
+            gfx.DrawRectangle(new Pen(Color.Black), WaterOtherMode);
 
             // Outlines are drawn after the fills so the fills never cover them.
-            gfx.DrawRectangle(new Pen(Color.Black), LowRes);
-            gfx.DrawRectangle(new Pen(Color.Black), HighRes);
+            gfx.DrawRectangle(new Pen(Color.Black), LandModeColumn);
+            gfx.DrawRectangle(new Pen(Color.Black), OtherModeColumn);
 
 
             cXY TextPos = cGDIFunctions.CentralPaintingPositionXY(maxLand, TextFont, LandTextWidthArea, LandTextHeightArea, gfx);

@@ -1488,8 +1488,8 @@ namespace Populous_IDE {
             cPop3Obj eObj = Manager.objs[CurItem.Index].Clone();
             byte[] export = eObj.exportObjAsByteArray();
             // Copies the first 55 exported bytes of a clone into a fresh object at the free slot.
-            for (int itype = 0; itype < 55; itype++) {
-                newObj.setByte(itype, export[itype]);
+            for (int b = 0; b < 55; b++) {
+                newObj.setByte(b, export[b]);
             }
 
             Manager.objs[i] = newObj;

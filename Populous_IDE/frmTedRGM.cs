@@ -87,11 +87,11 @@ namespace Populous_IDE
                 fileOpened = dialog.FileName;
 
                 // The script is built with a null argument and only filled by LoadRMS; a false
-                // result means x.Errors holds the reasons, and nothing is generated or written.
-                rmg.RMS.RandomMapScript x = new rmg.RMS.RandomMapScript((string)null);
-                if (x.LoadRMS(fileOpened) == false)
+                // result means script.Errors holds the reasons, and nothing is generated or written.
+                rmg.RMS.RandomMapScript script = new rmg.RMS.RandomMapScript((string)null);
+                if (script.LoadRMS(fileOpened) == false)
                 {
-                    QuaraNix.MBox.ErrorBox(x.Errors);
+                    QuaraNix.MBox.ErrorBox(script.Errors);
                     return;
                 }
 
@@ -101,7 +101,7 @@ namespace Populous_IDE
                 Map.ProcessText = this.txtStats;
                 Map.ProgressBar = this.progressbar;
                 Map.Progress = true;
-                Map.GenerateMap(x, 4, seed, true);
+                Map.GenerateMap(script, 4, seed, true);
                 lblStats.Text = Map.Statistics;
 
                 #region SAVE THE FRECKING MAP! >:-(

@@ -295,12 +295,12 @@ namespace QuaraNix
             if (System.IO.File.Exists(filepath))
             {
                 hash = MD5Calculator.calculateFile(path + "\\MELRAVO Updater.exe");
-                String DoneachPath = path + "\\" + DateTime.Now.Millisecond;
+                String InfoPath = path + "\\" + DateTime.Now.Millisecond;
                 try
                 {
                     WebClient Down = new WebClient();
-                    Down.DownloadFile(ProgramURL + "Programs/" + NAME + "/MELRAVO Updater.dat", DoneachPath);
-                    cMELRAVOUpdaterInfo Info = new cMELRAVOUpdaterInfo(DoneachPath);
+                    Down.DownloadFile(ProgramURL + "Programs/" + NAME + "/MELRAVO Updater.dat", InfoPath);
+                    cMELRAVOUpdaterInfo Info = new cMELRAVOUpdaterInfo(InfoPath);
                     DownloadedHash = Info.FileInfo[0];
                     if (DownloadedHash != hash)
                     {
@@ -312,9 +312,9 @@ namespace QuaraNix
                 catch (Exception) { }
                 finally
                 {
-                    if (System.IO.File.Exists(DoneachPath))
+                    if (System.IO.File.Exists(InfoPath))
                     {
-                        System.IO.File.Delete(DoneachPath);
+                        System.IO.File.Delete(InfoPath);
                     }
                }
                

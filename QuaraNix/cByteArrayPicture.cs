@@ -77,13 +77,13 @@ public class cByteArrayPicture
                 // instead blend the new and old colors
 
                 // byte arrays are saved as BGR in memory
-                byte rCache = picture[position];
+                byte bCache = picture[position];
                 byte gCache = picture[position + 1];
-                byte bCache = picture[position + 2];
+                byte rCache = picture[position + 2];
                 //color.A is a number from 0 - 255
                 double amount = color.A / 256d; // amount is a NUMBER between 0 and 1 
-                byte newB = (Byte)(color.B * amount + rCache * (1 - amount));
-                byte newR = (Byte)(color.R * amount + bCache * (1 - amount));
+                byte newB = (Byte)(color.B * amount + bCache * (1 - amount));
+                byte newR = (Byte)(color.R * amount + rCache * (1 - amount));
                 byte newG = (Byte)(color.G * amount + gCache * (1 - amount));
 
                 picture[position] = (Byte)newB;

@@ -274,7 +274,7 @@ namespace Populous_IDE.SDT
             this.MainMenuStrip = this.menStrip;
             this.Name = "frmSound";
             this.Text = "Populous Sound Editor";
-            this.Load += new System.EventHandler(this.frmMain_Load);
+            this.Load += new System.EventHandler(this.frmSound_Load);
             this.menStrip.ResumeLayout(false);
             this.menStrip.PerformLayout();
             this.sampleMenu.ResumeLayout(false);
@@ -306,7 +306,7 @@ namespace Populous_IDE.SDT
 
         #region Private methods
 
-        bool fe()
+        bool SettingsFileExists()
         {
             if (File.Exists("settings.dat"))
             {
@@ -325,7 +325,7 @@ namespace Populous_IDE.SDT
 
         private void findPop()
         {
-            if (fe())
+            if (SettingsFileExists())
             {
                 FileInfo fi = new FileInfo(settingPath());
                 // An empty settings file cannot hold a path string, so the program exits instead
@@ -426,7 +426,7 @@ namespace Populous_IDE.SDT
             }
         }
 
-        private void sortStuff()
+        private void AddColumns()
         {
             // Column order must match the order in which sub-items are added in updateList and
             // updateItem.
@@ -440,9 +440,9 @@ namespace Populous_IDE.SDT
         }
         #endregion
 
-        private void frmMain_Load(object sender, EventArgs e)
+        private void frmSound_Load(object sender, EventArgs e)
         {
-            sortStuff();
+            AddColumns();
         }
 
         #region Helper methods
@@ -534,7 +534,7 @@ namespace Populous_IDE.SDT
         {
             lstSounds.Items.Clear();
 
-            // Every row gets seven columns to match sortStuff. A missing sample fills its six
+            // Every row gets seven columns to match AddColumns. A missing sample fills its six
             // detail columns with "<null>" so the columns stay lined up.
             for (int i = 0; i < soundManager.Count; i++)
             {
@@ -722,15 +722,15 @@ namespace Populous_IDE.SDT
         /// </summary>
         private void updateItem(int index)
 		{
-			cPopSound curItem = this.soundManager.getSound(index);
+			cPopSound sound = this.soundManager.getSound(index);
 			this.lstSounds.SelectedItems[0].SubItems.Clear();
 			this.curItem.Text = index.ToString();
-			this.curItem.SubItems.Add(curItem.Title);
-			this.curItem.SubItems.Add(curItem.HeaderSize.ToString());
-			this.curItem.SubItems.Add(curItem.DataSize.ToString());
-			this.curItem.SubItems.Add(curItem.SampleInfo());
-			this.curItem.SubItems.Add(curItem.LoopInfo());
-			this.curItem.SubItems.Add(curItem.ByteToHex(curItem.Unknown));
+			this.curItem.SubItems.Add(sound.Title);
+			this.curItem.SubItems.Add(sound.HeaderSize.ToString());
+			this.curItem.SubItems.Add(sound.DataSize.ToString());
+			this.curItem.SubItems.Add(sound.SampleInfo());
+			this.curItem.SubItems.Add(sound.LoopInfo());
+			this.curItem.SubItems.Add(sound.ByteToHex(sound.Unknown));
 			// Red background with yellow text marks a row whose sample or name was changed since
 			// loading. updateList clears the list, so a save or reload drops these marks.
 			this.lstSounds.SelectedItems[0].BackColor = Color.FromArgb(255, 255, 10, 10);
