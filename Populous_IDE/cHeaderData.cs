@@ -529,9 +529,7 @@ namespace Populous_IDE
             set
             {
                 // Any byte 0 to 255 is stored as given, with no clamping.
-                byte Value = value;
-         
-                RedScript = Value;
+                RedScript = value;
             }
         }
 
@@ -554,9 +552,7 @@ namespace Populous_IDE
 
             set
             {
-                byte Value = value;
-               
-                YellowScript = Value;
+                YellowScript = value;
             }
         }
 
@@ -580,9 +576,7 @@ namespace Populous_IDE
 
             set
             {
-                byte Value = value;
-                
-                GreenScript = Value;
+                GreenScript = value;
             }
         }
 

@@ -84,9 +84,6 @@ namespace Populous_IDE
             }
 
             //Sort out the map attributes
-            MapAttributes = new cMELRAVO_RandomMap_Attributes();
-            // The default attributes object created just above is replaced at once by the one
-            // passed in.
             MapAttributes = _MapAttributes;
         }
 
@@ -383,8 +380,7 @@ namespace Populous_IDE
         /// </summary>
         private bool isBetweenXandZDistance(int x, int y, int minDist, int maxDist, int x2, int y2)
         {
-            double d = 0;
-            d = cPlayerDistance.getDistance(x, y, x2, y2);
+            double d = cPlayerDistance.getDistance(x, y, x2, y2);
             if ((d <= maxDist) && (d >= minDist))
             {
                 return true;
@@ -441,7 +437,6 @@ namespace Populous_IDE
             cLandAreaInfo lai = new cLandAreaInfo(x, y);
 
             int a, b; //X and Y coords
-            double Pi = Math.PI;
 
             if (radius < 3)
             {
@@ -455,7 +450,7 @@ namespace Populous_IDE
             // of 10 gives 80 points spaced 2π/80 apart.
             int steps = 8 * radius;
 
-            for (double d = 0; d < 2.0 * Pi; d = d + 2.0 * Pi / (double)steps)
+            for (double d = 0; d < 2.0 * Math.PI; d = d + 2.0 * Math.PI / steps)
             {
                 a = (int)(Math.Cos(d) * radius);
                 b = (int)(Math.Sin(d) * radius);

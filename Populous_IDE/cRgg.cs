@@ -68,11 +68,6 @@ namespace Populous_IDE
 
                 // Reseeding here makes the same pSeed always give the same base map.
                 R = new System.Random(pSeed);
-                
-                q = 0;
-                w = 0;
-                g = 0;
-                cou = 0;
 
                 //First, create a basic map
                 g = (uint)(pSeed % 5);
@@ -188,7 +183,6 @@ namespace Populous_IDE
                 }
 
                 //Now that we have a basic map, we can start to tweak it....
-                g = 0;
                 //Smooth it out...
                 if (q > 0)
                 {
@@ -294,9 +288,8 @@ namespace Populous_IDE
                 {
                     d2 = 0; d--;     //if this attempt is taking too long, decrease required distance
                 }
-                TerrainData td = new TerrainData();
                 test = R.Next(terrDat.Length);
-                td = terrDat[test];     //get a possible spawn position from the array
+                TerrainData td = terrDat[test];     //get a possible spawn position from the array
                 x = td.x;
                 y = td.y;
                 ok = 1;

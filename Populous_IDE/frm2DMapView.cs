@@ -419,9 +419,7 @@ namespace Populous_IDE
         /// </summary>
         private Color MakeColour(ushort land)
         {
-            int R = 10, G = 0, B = 10;
-            R = red;
-            B = baseBlue;
+            int R = red, G = 0, B = baseBlue;
 
             if (land == 0)
             {

@@ -159,78 +159,76 @@ namespace Populous_IDE
 
             // and select the model
 
-            byte _gp = _group, _md = _model;
-
             // ok first find the group
-            if (_gp == cPop3Obj.N_GROUPS_Models_Values[0])
+            if (_group == cPop3Obj.N_GROUPS_Models_Values[0])
             {
                 for (int i = 0; i < cPop3Obj.N_PERSONS_Models_Values.Length; i++)
                 {
-                    if (_md == cPop3Obj.N_PERSONS_Models_Values[i])
+                    if (_model == cPop3Obj.N_PERSONS_Models_Values[i])
                     {
                         c_Model.SelectedIndex = i;
                     }
                 }
             }
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[1])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[1])
             {
                 for (int i = 0; i < cPop3Obj.N_BUILDINGS_Models_Values.Length; i++)
                 {
-                    if (_md == cPop3Obj.N_BUILDINGS_Models_Values[i])
+                    if (_model == cPop3Obj.N_BUILDINGS_Models_Values[i])
                     {
                         c_Model.SelectedIndex = i;
                     }
                 }
             }
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[2])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[2])
             {
                 c_Model.SelectedIndex = 0;
             }
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[3])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[3])
             {
                 for (int i = 0; i < cPop3Obj.N_VEHICLES_Models_Values.Length; i++)
                 {
-                    if (_md == cPop3Obj.N_VEHICLES_Models_Values[i])
+                    if (_model == cPop3Obj.N_VEHICLES_Models_Values[i])
                     {
                         c_Model.SelectedIndex = i;
                     }
                 }
             }
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[4])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[4])
             {
                 for (int i = 0; i < cPop3Obj.N_SCENERY_Models_Values.Length; i++)
                 {
-                    if (_md == cPop3Obj.N_SCENERY_Models_Values[i])
+                    if (_model == cPop3Obj.N_SCENERY_Models_Values[i])
                     {
                         c_Model.SelectedIndex = i;
                     }
                 }
             }
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[5])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[5])
             {
                 for (int i = 0; i < cPop3Obj.N_GENERAL_Models_Values.Length; i++)
                 {
-                    if (_md == cPop3Obj.N_GENERAL_Models_Values[i])
+                    if (_model == cPop3Obj.N_GENERAL_Models_Values[i])
                     {
                         c_Model.SelectedIndex = i;
                     }
                 }
             }
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[6])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[6])
             {
                 for (int i = 0; i < cPop3Obj.N_EFFECT_Models_Values.Length; i++)
                 {
-                    if (_md == cPop3Obj.N_EFFECT_Models_Values[i])
+                    if (_model == cPop3Obj.N_EFFECT_Models_Values[i])
                     {
                         c_Model.SelectedIndex = i;
                     }
                 }
             }
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[7])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[7])
             {
                 for (int i = 0; i < cPop3Obj.N_SPELLS_Models_Values.Length; i++)
                 {
-                    if (_md == cPop3Obj.N_SPELLS_Models_Values[i])
+                    if (_model == cPop3Obj.N_SPELLS_Models_Values[i])
                     {
                         c_Model.SelectedIndex = i;
                     }
@@ -251,24 +249,23 @@ namespace Populous_IDE
             // These lookups read SelectedIndex directly, so a combo box left unselected gives -1
             // and the array access throws.
             _group = cPop3Obj.N_GROUPS_Models_Values[c_Group.SelectedIndex];
-            byte _gp = _group;
             _tribe = cPop3Obj.N_TEAMS_VALUES[c_Tribe.SelectedIndex];
 
-            if (_gp == cPop3Obj.N_GROUPS_Models_Values[0])
+            if (_group == cPop3Obj.N_GROUPS_Models_Values[0])
                 _model = cPop3Obj.N_PERSONS_Models_Values[c_Model.SelectedIndex];
-            else if (_gp== cPop3Obj.N_GROUPS_Models_Values[1])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[1])
                 _model = cPop3Obj.N_BUILDINGS_Models_Values[c_Model.SelectedIndex];
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[2])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[2])
                 _model = cPop3Obj.N_CREATURE_Models_Values[0];
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[3])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[3])
                 _model = cPop3Obj.N_VEHICLES_Models_Values[c_Model.SelectedIndex];
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[4])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[4])
                 _model = cPop3Obj.N_SCENERY_Models_Values[c_Model.SelectedIndex];
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[5])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[5])
                 _model = cPop3Obj.N_GENERAL_Models_Values[c_Model.SelectedIndex];
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[6])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[6])
                 _model = cPop3Obj.N_EFFECT_Models_Values[c_Model.SelectedIndex];
-            else if (_gp == cPop3Obj.N_GROUPS_Models_Values[7])
+            else if (_group == cPop3Obj.N_GROUPS_Models_Values[7])
                 _model = cPop3Obj.N_SPELLS_Models_Values[c_Model.SelectedIndex];
 
   

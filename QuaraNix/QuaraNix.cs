@@ -281,7 +281,6 @@ namespace QuaraNix
         public static void CheckForUpdaterUpdates(Programs ProgramID)
         {
 
-            String ProgramURL = Path_Website;
             String NAME = Converter.GetProgramNameFromEnum(ProgramID);
             
 
@@ -299,12 +298,12 @@ namespace QuaraNix
                 try
                 {
                     WebClient Down = new WebClient();
-                    Down.DownloadFile(ProgramURL + "Programs/" + NAME + "/MELRAVO Updater.dat", InfoPath);
+                    Down.DownloadFile(Path_Website + "Programs/" + NAME + "/MELRAVO Updater.dat", InfoPath);
                     cMELRAVOUpdaterInfo Info = new cMELRAVOUpdaterInfo(InfoPath);
                     DownloadedHash = Info.FileInfo[0];
                     if (DownloadedHash != hash)
                     {
-                        Down.DownloadFile(ProgramURL + "Programs/" + NAME + "/MELRAVO Updater.exe", filepath);
+                        Down.DownloadFile(Path_Website + "Programs/" + NAME + "/MELRAVO Updater.exe", filepath);
                        
                     }
 
@@ -324,7 +323,7 @@ namespace QuaraNix
                 try
                 {
                     WebClient Down = new WebClient();
-                    Down.DownloadFile(ProgramURL + "Programs/" + NAME + "/MELRAVO Updater.exe", filepath);
+                    Down.DownloadFile(Path_Website + "Programs/" + NAME + "/MELRAVO Updater.exe", filepath);
                 }
                 catch (Exception) { }
             }

@@ -83,7 +83,7 @@ namespace Populous_IDE.SDT
             wfSamplesPerSec = this.SampleRate = p.SampleRate;
             // Bytes per sample frame. For example, stereo 16-bit gives 2 * 16 / 8 = 4, and mono
             // 8-bit gives 1.
-            wfBlockAlign = this.wfBlockAlign = (ushort)((p.Channels * p.BitRate) / 8);
+            wfBlockAlign = (ushort)((p.Channels * p.BitRate) / 8);
             // Bytes per second. For example, 44100 Hz with a block align of 4 gives 176400.
             wfAvgBytesPerSec = (this.SampleRate * (uint)this.wfBlockAlign);
             wfBitsPerSample = this.BitRate = p.BitRate;
@@ -116,44 +116,35 @@ namespace Populous_IDE.SDT
 
             for (int i = 0; i < 4; i++) { buffer[i] = RiffArray[i]; }
 
-            byte[] buf = new byte[4];
-            buf = BitConverter.GetBytes(Riffblocksize);
+            byte[] buf = BitConverter.GetBytes(Riffblocksize);
             for (int i = 4; i < 8; i++) { buffer[i] = buf[i - 4]; }
 
             for (int i = 8; i < 12; i++) { buffer[i] = RiffTypeArray[i - 8]; }
             for (int i = 12; i < 16; i++) { buffer[i] = wfBlockTypeArray[i - 12]; }
 
-            buf = new byte[4];
             buf = BitConverter.GetBytes(wfBlockSize);
             for (int i = 16; i < 20; i++) { buffer[i] = buf[i - 16]; }
 
-            buf = new byte[2];
             buf = BitConverter.GetBytes(wfFormatTag);
             for (int i = 20; i < 22; i++) { buffer[i] = buf[i - 20]; }
 
-            buf = new byte[2];
             buf = BitConverter.GetBytes(wfChannels);
             for (int i = 22; i < 24; i++) { buffer[i] = buf[i - 22]; }
 
-            buf = new byte[4];
             buf = BitConverter.GetBytes(this.SampleRate);
             for (int i = 24; i < 28; i++) { buffer[i] = buf[i - 24]; }
 
-            buf = new byte[4];
             buf = BitConverter.GetBytes(AverageBytesPerSec);
             for (int i = 28; i < 32; i++) { buffer[i] = buf[i - 28]; }
 
-            buf = new byte[2];
             buf = BitConverter.GetBytes(BlockAlign);
             for (int i = 32; i < 34; i++) { buffer[i] = buf[i - 32]; }
 
-            buf = new byte[2];
             buf = BitConverter.GetBytes(BitRate);
             for (int i = 34; i < 36; i++) { buffer[i] = buf[i - 34]; }
 
             for (int i = 36; i < 40; i++) { buffer[i] = DataBlockTypeArray[i - 36]; }
 
-            buf = new byte[4];
             buf = BitConverter.GetBytes(Datablocksize);
             for (int i = 40; i < 44; i++) { buffer[i] = buf[i - 40]; }
 
