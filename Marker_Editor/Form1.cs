@@ -215,8 +215,8 @@ namespace Marker_Editor {
 
             // Cell coordinates are doubled before storing, so marker values run 0 to 254 in steps
             // of 2; cell 60 is stored as 120.
-            level.markers[(int)curMarker].x = (byte)(this.x * 2);
-            level.markers[(int)curMarker].y = (byte)(this.y * 2);
+            level.markers[curMarker].x = (byte)(this.x * 2);
+            level.markers[curMarker].y = (byte)(this.y * 2);
 
             this.l_curMarker.Text = "X: " + Convert.ToString(level.markers[curMarker].y) +
                                       " | Y: " + Convert.ToString(level.markers[curMarker].x);

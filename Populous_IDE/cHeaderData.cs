@@ -54,13 +54,13 @@ namespace Populous_IDE
 		/// <summary>
 		/// A new header starts with 2 tribes, the lowest count the Players setter allows.
 		/// </summary>
-		private byte NumPlayers = (byte)2;
+		private byte NumPlayers = 2;
 		/// <summary>
 		/// A new header starts each AI tribe on script 10.
 		/// </summary>
-		private byte RedScript = (byte)10;
-		private byte YellowScript = (byte)10;
-		private byte GreenScript = (byte)10;
+		private byte RedScript = 10;
+		private byte YellowScript = 10;
+		private byte GreenScript = 10;
 		private Alliances Allies;			
 		private byte LandScape;
 		private ObjBank TreeStyle;
@@ -72,7 +72,7 @@ namespace Populous_IDE
 		/// 3, 4, 5, 6, 7, so byte 1 has no label.
 		/// </summary>
 		public static string[] H_ObjectStyles_Models = new string[] {"0","1","2","3","4","5","6"}; 
-		public static byte[] H_ObjectStyles_Models_Values = new byte[] {(byte) 0,(byte) 2,(byte) 3,(byte) 4, (byte) 5, (byte) 6, (byte) 7};
+		public static byte[] H_ObjectStyles_Models_Values = new byte[] {0, 2, 3, 4, 5, 6, 7};
     
 		/// <summary>
 		/// Fixed at 256 slots; the loops in the constructor, Clone and GetSelectedMarker all assume

@@ -306,11 +306,11 @@ namespace Populous_IDE
                         {
                             if (tribepos[i, 2] == 1)
                             {   //...if another tribe is in that position, check radius is OK...
-                                if (Math.Sqrt(Math.Pow((System.Math.Abs((int)(x - tribepos[i, 0]))), 2) + Math.Pow((System.Math.Abs((int)(y - tribepos[i, 1]))), 2)) < d)
+                                if (Math.Sqrt(Math.Pow(System.Math.Abs(x - tribepos[i, 0]), 2) + Math.Pow(System.Math.Abs(y - tribepos[i, 1]), 2)) < d)
                                 {
                                     ok = 0;
                                 }
-                                else if (Math.Sqrt(Math.Pow((System.Math.Abs((int)(mv(x, 64) - mv(tribepos[i, 0], 64)))), 2) + Math.Pow((System.Math.Abs((int)(mv(y, 64) - mv(tribepos[i, 1], 64)))), 2)) < d)
+                                else if (Math.Sqrt(Math.Pow(System.Math.Abs(mv(x, 64) - mv(tribepos[i, 0], 64)), 2) + Math.Pow(System.Math.Abs(mv(y, 64) - mv(tribepos[i, 1], 64)), 2)) < d)
                                 {
                                     ok = 0;
                                 }

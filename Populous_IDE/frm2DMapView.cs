@@ -227,24 +227,24 @@ namespace Populous_IDE
                     //create rectangle in drawing region for each object in the game
                     if (FactorNumber < 5)
                     {
-                        bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * 1.5), (int)(((double)FactorNumber) * 1.5), ModifyTransparency(normal, Map.objs[i].TribeColour), Map.objs[i].Selected ? ModifyTransparency(normal, Color.Yellow) : ModifyTransparency(normal, Color.Black));
+                        bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(FactorNumber * 1.5), (int)(FactorNumber * 1.5), ModifyTransparency(normal, Map.objs[i].TribeColour), Map.objs[i].Selected ? ModifyTransparency(normal, Color.Yellow) : ModifyTransparency(normal, Color.Black));
                         // A selected land bridge effect also shows its second end point in pink.
                         if (Map.objs[i].Selected && Map.objs[i].IsEffectLandBridge())
                         {
-                            bMap.drawRectangle(Map.objs[i].E_LB_Y / 2 * FactorNumber, Map.objs[i].E_LB_X / 2 * FactorNumber, (int)(((double)FactorNumber) * 1.5), (int)(((double)FactorNumber) * 1.5), ModifyTransparency(normal, Color.Pink), ModifyTransparency(normal, Color.Black));
+                            bMap.drawRectangle(Map.objs[i].E_LB_Y / 2 * FactorNumber, Map.objs[i].E_LB_X / 2 * FactorNumber, (int)(FactorNumber * 1.5), (int)(FactorNumber * 1.5), ModifyTransparency(normal, Color.Pink), ModifyTransparency(normal, Color.Black));
                         }
                     }
                     else if (FactorNumber == 5)
                     {
-                        bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * 1.0), (int)(((double)FactorNumber) * 1.0), ModifyTransparency(normal, Map.objs[i].TribeColour), Map.objs[i].Selected ? ModifyTransparency(normal, Color.Yellow) : ModifyTransparency(normal, Color.Black));
+                        bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(FactorNumber * 1.0), (int)(FactorNumber * 1.0), ModifyTransparency(normal, Map.objs[i].TribeColour), Map.objs[i].Selected ? ModifyTransparency(normal, Color.Yellow) : ModifyTransparency(normal, Color.Black));
                         if (Map.objs[i].Selected && Map.objs[i].IsEffectLandBridge())
                         {
-                            bMap.drawRectangle(Map.objs[i].E_LB_Y / 2 * FactorNumber, Map.objs[i].E_LB_X / 2 * FactorNumber, (int)(((double)FactorNumber) * 1.0), (int)(((double)FactorNumber) * 1.0), ModifyTransparency(normal, Color.Pink), ModifyTransparency(normal, Color.Black));
+                            bMap.drawRectangle(Map.objs[i].E_LB_Y / 2 * FactorNumber, Map.objs[i].E_LB_X / 2 * FactorNumber, (int)(FactorNumber * 1.0), (int)(FactorNumber * 1.0), ModifyTransparency(normal, Color.Pink), ModifyTransparency(normal, Color.Black));
                         }
                     }
                     else if (Map.objs[i].ugroup != 2)
                     {
-                        bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * 0.9), (int)(((double)FactorNumber) * 0.9), ModifyTransparency(normal, Map.objs[i].TribeColour), Map.objs[i].Selected ? ModifyTransparency(normal, Color.Yellow) : ModifyTransparency(normal, Color.Black));
+                        bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(FactorNumber * 0.9), (int)(FactorNumber * 0.9), ModifyTransparency(normal, Map.objs[i].TribeColour), Map.objs[i].Selected ? ModifyTransparency(normal, Color.Yellow) : ModifyTransparency(normal, Color.Black));
                         if (Map.objs[i].Selected && Map.objs[i].IsEffectLandBridge())
                         {
                             bMap.drawRectangle(Map.objs[i].E_LB_Y / 2 * FactorNumber, Map.objs[i].E_LB_X / 2 * FactorNumber, FactorNumber, FactorNumber, ModifyTransparency(normal, Color.Pink), ModifyTransparency(normal, Color.Black));
@@ -257,7 +257,7 @@ namespace Populous_IDE
                         // Angles 1 and 3 are a quarter turn, so the building footprint swaps width
                         // and height; square buildings need no swap.
                         double width = state.width, height = state.height; if ((angle == 1) || (angle == 3)) { if (height != width) { double temp = height; height = width; width = temp; } }
-                        bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * width), (int)(((double)FactorNumber) * height), ModifyTransparency(buildings, Map.objs[i].TribeColour), Map.objs[i].Selected ? ModifyTransparency(buildings, Color.Yellow) : ModifyTransparency(buildings, Color.Black));
+                        bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(FactorNumber * width), (int)(FactorNumber * height), ModifyTransparency(buildings, Map.objs[i].TribeColour), Map.objs[i].Selected ? ModifyTransparency(buildings, Color.Yellow) : ModifyTransparency(buildings, Color.Black));
                     }
 
                 }
@@ -268,7 +268,7 @@ namespace Populous_IDE
             // A factor of 1 returns the colour unchanged; any other factor scales only the alpha,
             // for example 0.25 times 255 gives 63.
             if (factor == 1) { return Colour; }
-            return Color.FromArgb((int)(factor * Colour.A), (int)(Colour.R), (int)(Colour.G), (int)(Colour.B));
+            return Color.FromArgb((int)(factor * Colour.A), Colour.R, Colour.G, Colour.B);
         }
         /// <summary>
         /// Sets and unsets render of all selected objects to create a flashing effect. occurs each tick of a timer. toggles the image
@@ -315,23 +315,23 @@ namespace Populous_IDE
                         {
                             // On the flash phase the fill switches to the tribe flash colour and
                             // the border to white; off the phase the normal colours come back.
-                            bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * 1.5), (int)(((double)FactorNumber) * 1.5), flashNow ? Map.objs[i].TribeColourFLASH : Map.objs[i].TribeColour, flashNow ? Color.White : Map.objs[i].Selected ? Color.Yellow : Color.Black);
+                            bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(FactorNumber * 1.5), (int)(FactorNumber * 1.5), flashNow ? Map.objs[i].TribeColourFLASH : Map.objs[i].TribeColour, flashNow ? Color.White : Map.objs[i].Selected ? Color.Yellow : Color.Black);
                             if (Map.objs[i].Selected && Map.objs[i].IsEffectLandBridge())
                             {
-                                bMap.drawRectangle(Map.objs[i].E_LB_Y / 2 * FactorNumber, Map.objs[i].E_LB_X / 2 * FactorNumber, (int)(((double)FactorNumber) * 1.5), (int)(((double)FactorNumber) * 1.5), flashNow ? Color.Red : Color.Pink, flashNow ? Color.Pink : Color.Black);
+                                bMap.drawRectangle(Map.objs[i].E_LB_Y / 2 * FactorNumber, Map.objs[i].E_LB_X / 2 * FactorNumber, (int)(FactorNumber * 1.5), (int)(FactorNumber * 1.5), flashNow ? Color.Red : Color.Pink, flashNow ? Color.Pink : Color.Black);
                             }
                         }
                         else if (FactorNumber == 5)
                         {
-                            bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * 1.0), (int)(((double)FactorNumber) * 1.0), flashNow ? Map.objs[i].TribeColourFLASH : Map.objs[i].TribeColour, flashNow ? Color.White : Map.objs[i].Selected ? Color.Yellow : Color.Black);
+                            bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(FactorNumber * 1.0), (int)(FactorNumber * 1.0), flashNow ? Map.objs[i].TribeColourFLASH : Map.objs[i].TribeColour, flashNow ? Color.White : Map.objs[i].Selected ? Color.Yellow : Color.Black);
                             if (Map.objs[i].Selected && Map.objs[i].IsEffectLandBridge())
                             {
-                                bMap.drawRectangle(Map.objs[i].E_LB_Y / 2 * FactorNumber, Map.objs[i].E_LB_X / 2 * FactorNumber, (int)(((double)FactorNumber) * 1.0), (int)(((double)FactorNumber) * 1.0), flashNow ? Color.Red : Color.Pink, flashNow ? Color.Pink : Color.Black);
+                                bMap.drawRectangle(Map.objs[i].E_LB_Y / 2 * FactorNumber, Map.objs[i].E_LB_X / 2 * FactorNumber, (int)(FactorNumber * 1.0), (int)(FactorNumber * 1.0), flashNow ? Color.Red : Color.Pink, flashNow ? Color.Pink : Color.Black);
                             }
                         }
                         else if (Map.objs[i].ugroup != 2)
                         {
-                            bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * 0.9), (int)(((double)FactorNumber) * 0.9), flashNow ? Map.objs[i].TribeColourFLASH : Map.objs[i].TribeColour, flashNow ? Color.White : Map.objs[i].Selected ? Color.Yellow : Color.Black);
+                            bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(FactorNumber * 0.9), (int)(FactorNumber * 0.9), flashNow ? Map.objs[i].TribeColourFLASH : Map.objs[i].TribeColour, flashNow ? Color.White : Map.objs[i].Selected ? Color.Yellow : Color.Black);
                             if (Map.objs[i].Selected && Map.objs[i].IsEffectLandBridge())
                             {
                                 bMap.drawRectangle(Map.objs[i].E_LB_Y / 2 * FactorNumber, Map.objs[i].E_LB_X / 2 * FactorNumber, FactorNumber, FactorNumber, flashNow ? Color.Red : Color.Pink, flashNow ? Color.Pink : Color.Black);
@@ -342,7 +342,7 @@ namespace Populous_IDE
                             int angle = Map.objs[i].uangle;
                             BuildingSize state = BuildingSize.getBuildingSize(Map.objs[i].utype);
                             double width = state.width, height = state.height; if ((angle == 1) || (angle == 3)) { if (height != width) { double temp = height; height = width; width = temp; } }
-                            bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * width), (int)(((double)FactorNumber) * height), flashNow ? Map.objs[i].TribeColourFLASH : Map.objs[i].TribeColour, flashNow ? Color.White : Map.objs[i].Selected ? Color.Yellow : Color.Black);
+                            bMap.drawRectangle(Map.objs[i].uy / 2 * FactorNumber, Map.objs[i].ux / 2 * FactorNumber, (int)(FactorNumber * width), (int)(FactorNumber * height), flashNow ? Map.objs[i].TribeColourFLASH : Map.objs[i].TribeColour, flashNow ? Color.White : Map.objs[i].Selected ? Color.Yellow : Color.Black);
                         }
 
                     }
@@ -384,7 +384,7 @@ namespace Populous_IDE
         {
             // Here the halving is done after scaling, x * FactorNumber / 2, which can round
             // differently from the halve-then-scale used elsewhere for odd coordinates.
-            bMap.drawRectangle(x * FactorNumber / 2, y * FactorNumber / 2, (int)(((double)FactorNumber) * 1.5), (int)(((double)FactorNumber) * 1.5), tribe, Color.Black);
+            bMap.drawRectangle(x * FactorNumber / 2, y * FactorNumber / 2, (int)(FactorNumber * 1.5), (int)(FactorNumber * 1.5), tribe, Color.Black);
             if (refresh)
             { imgMap.Image = bMap.getBitmap(); }
         }
@@ -545,15 +545,15 @@ namespace Populous_IDE
             double size = FactorNumber == 5 ? 1.0 : 1.5;
             if (FactorNumber < 6)
             {
-                bMap.drawRectangle(Map.objs[index].uy / 2 * FactorNumber, Map.objs[index].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * size), (int)(((double)FactorNumber) * size), ModifyTransparency(normal, Map.objs[index].TribeColour), Map.objs[index].Selected ? ModifyTransparency(normal, Color.Yellow) : ModifyTransparency(normal, Color.Black));
+                bMap.drawRectangle(Map.objs[index].uy / 2 * FactorNumber, Map.objs[index].ux / 2 * FactorNumber, (int)(FactorNumber * size), (int)(FactorNumber * size), ModifyTransparency(normal, Map.objs[index].TribeColour), Map.objs[index].Selected ? ModifyTransparency(normal, Color.Yellow) : ModifyTransparency(normal, Color.Black));
                 if (Map.objs[index].Selected && Map.objs[index].IsEffectLandBridge())
                 {
-                    bMap.drawRectangle(Map.objs[index].E_LB_Y / 2 * FactorNumber, Map.objs[index].E_LB_X / 2 * FactorNumber, (int)(((double)FactorNumber) * size), (int)(((double)FactorNumber) * size), ModifyTransparency(normal, Color.Pink), ModifyTransparency(normal, Color.Black));
+                    bMap.drawRectangle(Map.objs[index].E_LB_Y / 2 * FactorNumber, Map.objs[index].E_LB_X / 2 * FactorNumber, (int)(FactorNumber * size), (int)(FactorNumber * size), ModifyTransparency(normal, Color.Pink), ModifyTransparency(normal, Color.Black));
                 }
             }
             else if (Map.objs[index].ugroup != 2)
             {
-                bMap.drawRectangle(Map.objs[index].uy / 2 * FactorNumber, Map.objs[index].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * 0.9), (int)(((double)FactorNumber) * 0.9), ModifyTransparency(normal, Map.objs[index].TribeColour), Map.objs[index].Selected ? ModifyTransparency(normal, Color.Yellow) : ModifyTransparency(normal, Color.Black));
+                bMap.drawRectangle(Map.objs[index].uy / 2 * FactorNumber, Map.objs[index].ux / 2 * FactorNumber, (int)(FactorNumber * 0.9), (int)(FactorNumber * 0.9), ModifyTransparency(normal, Map.objs[index].TribeColour), Map.objs[index].Selected ? ModifyTransparency(normal, Color.Yellow) : ModifyTransparency(normal, Color.Black));
                 if (Map.objs[index].Selected && Map.objs[index].IsEffectLandBridge())
                 {
                     bMap.drawRectangle(Map.objs[index].E_LB_Y / 2 * FactorNumber, Map.objs[index].E_LB_X / 2 * FactorNumber, FactorNumber, FactorNumber, ModifyTransparency(normal, Color.Pink), ModifyTransparency(normal, Color.Black));
@@ -564,7 +564,7 @@ namespace Populous_IDE
                 int angle = Map.objs[index].uangle;
                 BuildingSize state = BuildingSize.getBuildingSize(Map.objs[index].utype);
                 double width = state.width, height = state.height; if ((angle == 1) || (angle == 3)) { if (height != width) { double temp = height; height = width; width = temp; } }
-                bMap.drawRectangle(Map.objs[index].uy / 2 * FactorNumber, Map.objs[index].ux / 2 * FactorNumber, (int)(((double)FactorNumber) * width), (int)(((double)FactorNumber) * height), ModifyTransparency(buildings, Map.objs[index].TribeColour), Map.objs[index].Selected ? ModifyTransparency(buildings, Color.Yellow) : ModifyTransparency(buildings, Color.Black));
+                bMap.drawRectangle(Map.objs[index].uy / 2 * FactorNumber, Map.objs[index].ux / 2 * FactorNumber, (int)(FactorNumber * width), (int)(FactorNumber * height), ModifyTransparency(buildings, Map.objs[index].TribeColour), Map.objs[index].Selected ? ModifyTransparency(buildings, Color.Yellow) : ModifyTransparency(buildings, Color.Black));
             }
         }
         /// <summary>

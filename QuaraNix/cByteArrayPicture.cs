@@ -67,9 +67,9 @@ public class cByteArrayPicture
             if (color.A == 255)
             {
                 // Color isn't transparent, just set the color of the pixel
-                picture[position] = (Byte)(color.B);
-                picture[position + 1] = (Byte)(color.G);
-                picture[position + 2] = (Byte)(color.R);
+                picture[position] = color.B;
+                picture[position + 1] = color.G;
+                picture[position + 2] = color.R;
             }
             else
             {
@@ -86,9 +86,9 @@ public class cByteArrayPicture
                 byte newR = (Byte)(color.R * amount + rCache * (1 - amount));
                 byte newG = (Byte)(color.G * amount + gCache * (1 - amount));
 
-                picture[position] = (Byte)newB;
-                picture[position + 1] = (Byte)newG;
-                picture[position + 2] = (Byte)newR;
+                picture[position] = newB;
+                picture[position + 1] = newG;
+                picture[position + 2] = newR;
             }
         }
     }
@@ -116,7 +116,7 @@ public class cByteArrayPicture
         {
             int pos = getArrayPosition(x, y);
             // The bytes are stored blue, green, red.
-            return Color.FromArgb((int)picture[pos + 2], picture[pos + 1], picture[pos]);
+            return Color.FromArgb(picture[pos + 2], picture[pos + 1], picture[pos]);
         }
         return Color.Black;
     }

@@ -85,7 +85,7 @@ namespace Populous_IDE.SDT
             // 8-bit gives 1.
             wfBlockAlign = (ushort)((p.Channels * p.BitRate) / 8);
             // Bytes per second. For example, 44100 Hz with a block align of 4 gives 176400.
-            wfAvgBytesPerSec = (this.SampleRate * (uint)this.wfBlockAlign);
+            wfAvgBytesPerSec = this.SampleRate * this.wfBlockAlign;
             wfBitsPerSample = this.BitRate = p.BitRate;
         }
 
@@ -104,7 +104,7 @@ namespace Populous_IDE.SDT
         /// Uses the stored wfBlockAlign, not BlockAlign, so this stays 0 after the parameterless
         /// constructor until wfBlockAlign is set.
         /// </summary>
-        public uint AverageBytesPerSec { get { return (uint)(this.SampleRate * this.wfBlockAlign); } }
+        public uint AverageBytesPerSec { get { return this.SampleRate * this.wfBlockAlign; } }
 
         /// <summary>
         /// Returns the whole file in memory: the 44-byte header with little-endian fields at fixed
