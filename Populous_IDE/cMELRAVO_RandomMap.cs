@@ -420,7 +420,7 @@ namespace Populous_IDE
             // Scans for the first empty object. 2000 slots are the limit, and any index at or
             // above that is reported as -1.
             for (; !(Map.objs[i].isEmpty()); i++) { }
-            if (i >= 2000) { return -1; }
+            if (i >= cMapManager.MaxObjects) { return -1; }
             return i;
         }
         #endregion

@@ -19,8 +19,8 @@ namespace Populous_IDE
         public delegate void MapNeedRedraw();
         public event MapNeedRedraw OnMapNeedRedraw;
 
-        private ushort[,] land = new ushort[128, 128];
-        private cPop3Obj[] objs = new cPop3Obj[2000];
+        private ushort[,] land = new ushort[cMapManager.MapSize, cMapManager.MapSize];
+        private cPop3Obj[] objs = new cPop3Obj[cMapManager.MaxObjects];
         TerrainData[] Terrain = new TerrainData[0];
 
         /// <summary>
@@ -30,13 +30,13 @@ namespace Populous_IDE
         /// </summary>
         public cObjEditing(ref ushort[,] _land, ref cPop3Obj[] _objects)
         {
-            if (_land.GetUpperBound(0) > 128 || _land.GetUpperBound(1) > 128)
+            if (_land.GetUpperBound(0) > cMapManager.MapSize || _land.GetUpperBound(1) > cMapManager.MapSize)
             {
                 throw new Exception("Array sizes are incorrect!");
             }
             else
             {
-                if (_objects.Length > 2000)
+                if (_objects.Length > cMapManager.MaxObjects)
                 {
                     throw new Exception("Array size is incorrect!");
                 }
@@ -131,9 +131,9 @@ namespace Populous_IDE
             // and height.
             Terrain = new TerrainData[0];
             int count = 0;
-            for (byte x = 0; x < 128; x++)
+            for (byte x = 0; x < cMapManager.MapSize; x++)
             {
-                for (byte y = 0; y < 128; y++)
+                for (byte y = 0; y < cMapManager.MapSize; y++)
                 {
                     if (land[x, y] > 0)
                     {
@@ -154,7 +154,7 @@ namespace Populous_IDE
             // Clearing removes objects with group 5 and type 1..6 before new trees are placed.
             if (clear)
             {
-                for (int i = 0; i < 2000; i++)
+                for (int i = 0; i < cMapManager.MaxObjects; i++)
                 {
                     if (objs[i].ugroup == 5 && objs[i].utype >= 1 && objs[i].utype <= 6)
                     {
@@ -200,7 +200,7 @@ namespace Populous_IDE
             Random rand = new Random((int)DateTime.Now.Ticks);
             if (clear)
             {
-                for (int i = 0; i < 2000; i++)
+                for (int i = 0; i < cMapManager.MaxObjects; i++)
                 {
                     if (objs[i].ugroup == 1 && objs[i].utype == 1)
                     {
@@ -257,7 +257,7 @@ namespace Populous_IDE
         {
             int i = 0;
             // A slot counts as free when its utype is 0.
-            while (i < 2000 && objs[i].utype > 0)
+            while (i < cMapManager.MaxObjects && objs[i].utype > 0)
             {
                 i++;
             }

@@ -44,7 +44,7 @@ namespace Populous_IDE
         static Color WaterColour = Color.LightBlue;
         static Color NormalWaterColour = Color.FromArgb(255, 50, 0, 255);
 
-        cByteArrayPicture bMap = new cByteArrayPicture(128, 128);//stops form constructor defaulting to random size
+        cByteArrayPicture bMap = new cByteArrayPicture(PopMapW_H, PopMapW_H);//stops form constructor defaulting to random size
 
         int FactorNumber = 4; //each value corresponds to a single square on the screen 
         cMapManager Map = new cMapManager();

@@ -198,10 +198,10 @@ namespace Populous_IDE
             {
                 // Row i shows height 1024 - 2i, e.g. row 0 is 1024 and row 511 is 2; height 0 is
                 // never reached, and it is shown in the water bars instead.
-                CurrentColor = frm2DMapView.PublicMakeColour((ushort)(1024 - i * 2), TwoDeeDrawMode.LandOnly);
+                CurrentColor = frm2DMapView.PublicMakeColour((ushort)(frm2DMapView.MaxHeight - i * 2), TwoDeeDrawMode.LandOnly);
                 using (Pen pen = new Pen(CurrentColor)) gfx.DrawLine(pen, LeftX, Y + i, width + LeftX, Y + i);
 
-                CurrentColor = frm2DMapView.PublicMakeColour((ushort)(1024 - i * 2), TwoDeeDrawMode.LandAndMarkers);
+                CurrentColor = frm2DMapView.PublicMakeColour((ushort)(frm2DMapView.MaxHeight - i * 2), TwoDeeDrawMode.LandAndMarkers);
                 // The right column uses the same heights in LandAndMarkers mode so both draw modes
                 // can be compared side by side.
                 using (Pen pen = new Pen(CurrentColor)) gfx.DrawLine(pen, RightX, Y + i, endRightX, Y + i);

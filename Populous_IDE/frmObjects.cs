@@ -1421,9 +1421,9 @@ namespace Populous_IDE {
 
                 // Group 6 model 2 becomes a discovery and group 6 model 6 a trigger. The kind is
                 // set before group, type and tribe so those fields are written last.
-                if (frmObj._group == 6 && frmObj._model == 2)
+                if (frmObj._group == cPop3Obj.GROUP_GENERAL && frmObj._model == cPop3Obj.GENERAL_DISCOVERY)
                     Manager.objs[i].ChangeToDiscovery(2);
-                else if (frmObj._group == 6 && frmObj._model == 6)
+                else if (frmObj._group == cPop3Obj.GROUP_GENERAL && frmObj._model == cPop3Obj.GENERAL_TRIGGER)
                     Manager.objs[i].ChangeToTrigger();
                 else
                     Manager.objs[i].ChangeToNormalObject();
@@ -1453,15 +1453,15 @@ namespace Populous_IDE {
 
             if (Result != DialogResult.Cancel) {
 
-                if (frmObj._group == 6 && frmObj._model == 2) //Discovery
+                if (frmObj._group == cPop3Obj.GROUP_GENERAL && frmObj._model == cPop3Obj.GENERAL_DISCOVERY) //Discovery
                 {
                     if (!obj.IsDiscovery())
                         obj.ChangeToDiscovery(2);
-                } else if (frmObj._group == 6 && frmObj._model == 6) //Triggers
+                } else if (frmObj._group == cPop3Obj.GROUP_GENERAL && frmObj._model == cPop3Obj.GENERAL_TRIGGER) //Triggers
                   {
                     if (!obj.IsTrigger())
                         obj.ChangeToTrigger();
-                } else if (frmObj._group == 7) //Effect
+                } else if (frmObj._group == cPop3Obj.GROUP_EFFECTS) //Effect
                   {
                     // An existing effect keeps its state; any other object chosen as group 7 is
                     // reset as a normal object.
@@ -1488,7 +1488,7 @@ namespace Populous_IDE {
             cPop3Obj eObj = Manager.objs[CurItem.Index].Clone();
             byte[] export = eObj.exportObjAsByteArray();
             // Copies the first 55 exported bytes of a clone into a fresh object at the free slot.
-            for (int b = 0; b < 55; b++) {
+            for (int b = 0; b < cPop3Obj.RecordSize; b++) {
                 newObj.setByte(b, export[b]);
             }
 

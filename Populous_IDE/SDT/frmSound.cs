@@ -692,7 +692,7 @@ namespace Populous_IDE.SDT
                 {
                     // Only a WAV that loads, of compression type 1, is accepted for a replacement;
                     // anything else is rejected before the archive is touched.
-                    if (wavFile.Load(importWAV.FileName) && wavFile.CompressionType == 1)
+                    if (wavFile.Load(importWAV.FileName) && wavFile.CompressionType == cWavFile.iWFFormatTag)
                     {
                         cPopSound tmpSample = new cPopSound(wavFile);
                         // The replacement goes into the slot of the right-clicked row, so the
@@ -776,9 +776,9 @@ namespace Populous_IDE.SDT
                 cPopSound tempSound = soundManager.getSound(curItem.Index);
                 // Names longer than 32 characters are cut to their first 32; for example, a
                 // 40-character entry keeps characters 0 to 31.
-                if (frmString.FileName.Length > 32)
+                if (frmString.FileName.Length > cPopSound.TitleLength)
                 {
-                    tempSound.Title = frmString.FileName.Substring(0, 32);
+                    tempSound.Title = frmString.FileName.Substring(0, cPopSound.TitleLength);
                 }
                 else
                 {

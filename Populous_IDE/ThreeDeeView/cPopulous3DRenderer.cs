@@ -13,7 +13,7 @@ namespace Populous_IDE.ThreeDeeView
     public class cPopulous3DRenderer
     {
         private const int TileWidth = 10;
-        private const double PI = 3.1415926535897931;
+        private const double PI = Math.PI;
         private const float RotationStep = (float)(PI / 18);
 
         Microsoft.DirectX.Direct3D.Device device;
