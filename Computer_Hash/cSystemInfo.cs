@@ -72,9 +72,9 @@ namespace Computer_Hash
                 managementObjectSearcher.Query.QueryString = "SELECT " + strProperty + " FROM " + strTable;
 
                 ManagementObjectCollection managementObjectCollection = managementObjectSearcher.Get();
-                foreach (ManagementObject ManagementEnumeratorVar in managementObjectCollection)
+                foreach (ManagementObject managementObject in managementObjectCollection)
                 {
-                    foreach (PropertyData propertyData in ManagementEnumeratorVar.Properties)
+                    foreach (PropertyData propertyData in managementObject.Properties)
                     {
                         if ((propertyData.Value != null) && (propertyData.Name == strProperty))
                         {

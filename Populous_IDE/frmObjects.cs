@@ -902,12 +902,12 @@ namespace Populous_IDE {
         /// </summary>
         public void SelectAnotherItem(int Newindex) {
             if (Manager.GetFirstObject() == 0) return;
-            for (int i = 0, loopTo = Manager.GetLastObject(); i <= loopTo; i++) {
+            for (int i = 0, last = Manager.GetLastObject(); i <= last; i++) {
                 lstObjs.Items[i].Selected = false;
-                Manager.objs[i].Selected = (false);
+                Manager.objs[i].Selected = false;
             }
             lstObjs.Items[Newindex].Selected = true;
-            Manager.objs[Newindex].Selected = (true);
+            Manager.objs[Newindex].Selected = true;
             CurItem = lstObjs.SelectedItems[0];
             ShowPanel();
         }
