@@ -13,7 +13,7 @@ namespace ByteBooleanConverter
         public static bool[] byteToBoolean(byte byteVal)
         {
             
-            int val = (int)byteVal;
+            int val = byteVal;
             bool[] boolVals = new bool[8];
 
             for (int i = 7; i >= 0; i--)
@@ -49,9 +49,7 @@ namespace ByteBooleanConverter
             }
 
             // At most 8 bits are shifted in, so val stays within 0 to 255 and the conversion fits.
-            byte returnMe = Convert.ToByte(val);
-
-            return returnMe;
+            return Convert.ToByte(val);
         }
     }
 }

@@ -178,7 +178,6 @@ namespace Marker_Editor {
         /// </summary>
         private Color MakeColour(ushort land) {
             Color result = Color.FromArgb(0xff, 50, 0, 255);
-            Color farClip = Color.FromArgb(0xff, 64, 0, 64);
             int r, g, b;
             r = 0; g = 0; b = 0;
 
