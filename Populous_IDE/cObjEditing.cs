@@ -100,9 +100,9 @@ namespace Populous_IDE
             {
                 try
                 {
-                    TerrainData Temp0 = Terrain[Index1];
+                    TerrainData temp = Terrain[Index1];
                     Terrain[Index1] = Terrain[Index2];
-                    Terrain[Index2] = Temp0;
+                    Terrain[Index2] = temp;
                     return true;
                 }
                 catch (Exception e)

@@ -14,7 +14,7 @@ namespace QuaraNix
             int iEnd = 0;
             int iStart = 0;
             int tagEnd = 0;
-            int Stag = 0;
+            int closingTag = 0;
 
             while (true)
             {
@@ -30,29 +30,29 @@ namespace QuaraNix
                     break;
                 }
                 string code = rtf.Text.Substring(iStart + 1, tagEnd - iStart - 1);
-                Stag = rtf.Text.IndexOf("[/" + code + "]", tagEnd);
-                if (tagEnd > -1 && iStart > -1 && Stag > -1)
+                closingTag = rtf.Text.IndexOf("[/" + code + "]", tagEnd);
+                if (tagEnd > -1 && iStart > -1 && closingTag > -1)
                 {
                     switch (code)
                     {
                         case "B":
                             rtf.SelectionStart = tagEnd + 1;
-                            rtf.SelectionLength = Stag - tagEnd - 1;
+                            rtf.SelectionLength = closingTag - tagEnd - 1;
                             rtf.SelectionFont = new Font(rtf.SelectionFont.Name, rtf.SelectionFont.Size, FontStyle.Bold | rtf.SelectionFont.Style);
                             break;
                         case "U":
                             rtf.SelectionStart = tagEnd + 1;
-                            rtf.SelectionLength = Stag - tagEnd - 1;
+                            rtf.SelectionLength = closingTag - tagEnd - 1;
                             rtf.SelectionFont = new Font(rtf.SelectionFont.Name, rtf.SelectionFont.Size, FontStyle.Underline | rtf.SelectionFont.Style);
                             break;
                         case "I":
                             rtf.SelectionStart = tagEnd + 1;
-                            rtf.SelectionLength = Stag - tagEnd - 1;
+                            rtf.SelectionLength = closingTag - tagEnd - 1;
                             rtf.SelectionFont = new Font(rtf.SelectionFont.Name, rtf.SelectionFont.Size, FontStyle.Italic | rtf.SelectionFont.Style);
                             break;
                         case "CODE":
                             rtf.SelectionStart = tagEnd + 1;
-                            rtf.SelectionLength = Stag - tagEnd - 1;
+                            rtf.SelectionLength = closingTag - tagEnd - 1;
                             rtf.SelectionFont = new Font("Century Gothic", rtf.SelectionFont.Size, FontStyle.Italic | rtf.SelectionFont.Style);
                             break;
                         default:
